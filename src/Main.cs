@@ -148,7 +148,7 @@ public class Main : MonoBehaviour
 			// Only the key's presence matters here, not its stored value.
 			string shifrtextfanopen="fan"+i.ToString();
 
-			string shifrtextfan=Shifr.Encrypt(shifrtextfanopen,"passphrase_placeholder","salt_placeholder", "SHA1", 2,"16CHARSLONG12345", 256);
+			string shifrtextfan=Shifr.Encrypt(shifrtextfanopen,"sab","lab", "SHA1", 2,"16CHARSLONG12345", 256);
 			if (PlayerPrefs.HasKey (shifrtextfan)) {
 				isfan [i] = true;
 			}
@@ -257,7 +257,7 @@ public class Main : MonoBehaviour
 
 		// A banner is shown unless the encrypted "ads" key exists. Only the key's presence is
 		// checked.
-		string shifrtextads=Shifr.Encrypt("ads","passphrase_placeholder","salt_placeholder", "SHA1", 2,"16CHARSLONG12345", 256);
+		string shifrtextads=Shifr.Encrypt("ads","sab","lab", "SHA1", 2,"16CHARSLONG12345", 256);
 
 		if (!PlayerPrefs.HasKey (shifrtextads)) {
 			forAbout.bannerView.Show ();
@@ -350,10 +350,10 @@ public class Main : MonoBehaviour
 
 					//параметры star
 					string shifrtextstarOpen="star";
-					string shifrtextstar=Shifr.Encrypt(shifrtextstarOpen,"passphrase_placeholder","salt_placeholder", "SHA1", 2,"16CHARSLONG12345", 256);
+					string shifrtextstar=Shifr.Encrypt(shifrtextstarOpen,"sab","lab", "SHA1", 2,"16CHARSLONG12345", 256);
 
 					string shifrtextstarvalOpen=Menu.starcount.ToString();
-					string shifrtextstarval=Shifr.Encrypt(shifrtextstarvalOpen,"passphrase_placeholder","salt_placeholder", "SHA1", 2,"16CHARSLONG12345", 256);
+					string shifrtextstarval=Shifr.Encrypt(shifrtextstarvalOpen,"sab","lab", "SHA1", 2,"16CHARSLONG12345", 256);
 
 					PlayerPrefs.SetString (shifrtextstar, shifrtextstarval);
 					//end
@@ -369,10 +369,10 @@ public class Main : MonoBehaviour
 				}
 					//параметры star
 					string shifrtextstarOpen="star";
-					string shifrtextstar=Shifr.Encrypt(shifrtextstarOpen,"passphrase_placeholder","salt_placeholder", "SHA1", 2,"16CHARSLONG12345", 256);
+					string shifrtextstar=Shifr.Encrypt(shifrtextstarOpen,"sab","lab", "SHA1", 2,"16CHARSLONG12345", 256);
 
 						string shifrtextstarvalOpen=Menu.starcount.ToString();
-					string shifrtextstarval=Shifr.Encrypt(shifrtextstarvalOpen,"passphrase_placeholder","salt_placeholder", "SHA1", 2,"16CHARSLONG12345", 256);
+					string shifrtextstarval=Shifr.Encrypt(shifrtextstarvalOpen,"sab","lab", "SHA1", 2,"16CHARSLONG12345", 256);
 
 
 
@@ -385,21 +385,21 @@ public class Main : MonoBehaviour
 
 				int scoreScore=0;
 				string shifrtextscoreOpen="score";
-				string shifrtextscore=Shifr.Encrypt(shifrtextscoreOpen,"passphrase_placeholder","salt_placeholder", "SHA1", 2,"16CHARSLONG12345", 256);
+				string shifrtextscore=Shifr.Encrypt(shifrtextscoreOpen,"sab","lab", "SHA1", 2,"16CHARSLONG12345", 256);
 
 				// The lifetime score is stored encrypted. A missing key starts it at 0, and a
 				// stored value that does not decrypt to an integer makes Convert.ToInt32 throw.
 				if (PlayerPrefs.HasKey (shifrtextscore)) {
-					string shifrtextscorevalOpen = Shifr.Decrypt (PlayerPrefs.GetString (shifrtextscore), "passphrase_placeholder", "salt_placeholder", "SHA1", 2, "16CHARSLONG12345", 256);
+					string shifrtextscorevalOpen = Shifr.Decrypt (PlayerPrefs.GetString (shifrtextscore), "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
 					scoreScore = System.Convert.ToInt32 (shifrtextscorevalOpen);
 				}
 				scoreScore += coinsadd;
 
 
 
-				string shifrtextscore1=Shifr.Encrypt("score","passphrase_placeholder","salt_placeholder", "SHA1", 2,"16CHARSLONG12345", 256);
+				string shifrtextscore1=Shifr.Encrypt("score","sab","lab", "SHA1", 2,"16CHARSLONG12345", 256);
 
-				string shifrtextscoreval=Shifr.Encrypt(scoreScore.ToString(),"passphrase_placeholder","salt_placeholder", "SHA1", 2,"16CHARSLONG12345", 256);
+				string shifrtextscoreval=Shifr.Encrypt(scoreScore.ToString(),"sab","lab", "SHA1", 2,"16CHARSLONG12345", 256);
 
 				PlayerPrefs.SetString (shifrtextscore1, shifrtextscoreval);
 				//end
@@ -419,10 +419,10 @@ public class Main : MonoBehaviour
 
 				//параметры star
 				string shifrtextstarOpen="star";
-				string shifrtextstar=Shifr.Encrypt(shifrtextstarOpen,"passphrase_placeholder","salt_placeholder", "SHA1", 2,"16CHARSLONG12345", 256);
+				string shifrtextstar=Shifr.Encrypt(shifrtextstarOpen,"sab","lab", "SHA1", 2,"16CHARSLONG12345", 256);
 
 				string shifrtextstarvalOpen=Menu.starcount.ToString();
-				string shifrtextstarval=Shifr.Encrypt(shifrtextstarvalOpen,"passphrase_placeholder","salt_placeholder", "SHA1", 2,"16CHARSLONG12345", 256);
+				string shifrtextstarval=Shifr.Encrypt(shifrtextstarvalOpen,"sab","lab", "SHA1", 2,"16CHARSLONG12345", 256);
 
 
 
@@ -440,10 +440,10 @@ public class Main : MonoBehaviour
 
 					//параметры star
 					string shifrtextstarOpen="star";
-					string shifrtextstar=Shifr.Encrypt(shifrtextstarOpen,"passphrase_placeholder","salt_placeholder", "SHA1", 2,"16CHARSLONG12345", 256);
+					string shifrtextstar=Shifr.Encrypt(shifrtextstarOpen,"sab","lab", "SHA1", 2,"16CHARSLONG12345", 256);
 
 					string shifrtextstarvalOpen=Menu.starcount.ToString();
-					string shifrtextstarval=Shifr.Encrypt(shifrtextstarvalOpen,"passphrase_placeholder","salt_placeholder", "SHA1", 2,"16CHARSLONG12345", 256);
+					string shifrtextstarval=Shifr.Encrypt(shifrtextstarvalOpen,"sab","lab", "SHA1", 2,"16CHARSLONG12345", 256);
 
 
 
@@ -1092,10 +1092,10 @@ public class Main : MonoBehaviour
 
 				//параметры star
 				string shifrtextstarOpen="star";
-				string shifrtextstar=Shifr.Encrypt(shifrtextstarOpen,"passphrase_placeholder","salt_placeholder", "SHA1", 2,"16CHARSLONG12345", 256);
+				string shifrtextstar=Shifr.Encrypt(shifrtextstarOpen,"sab","lab", "SHA1", 2,"16CHARSLONG12345", 256);
 
 					string shifrtextstarvalOpen=Menu.starcount.ToString();
-				string shifrtextstarval=Shifr.Encrypt(shifrtextstarvalOpen,"passphrase_placeholder","salt_placeholder", "SHA1", 2,"16CHARSLONG12345", 256);
+				string shifrtextstarval=Shifr.Encrypt(shifrtextstarvalOpen,"sab","lab", "SHA1", 2,"16CHARSLONG12345", 256);
 
 
 
@@ -1266,10 +1266,10 @@ public class Main : MonoBehaviour
 
 					//параметры star
 					string shifrtextstarOpen="star";
-					string shifrtextstar=Shifr.Encrypt(shifrtextstarOpen,"passphrase_placeholder","salt_placeholder", "SHA1", 2,"16CHARSLONG12345", 256);
+					string shifrtextstar=Shifr.Encrypt(shifrtextstarOpen,"sab","lab", "SHA1", 2,"16CHARSLONG12345", 256);
 
 						string shifrtextstarvalOpen=Menu.starcount.ToString();
-					string shifrtextstarval=Shifr.Encrypt(shifrtextstarvalOpen,"passphrase_placeholder","salt_placeholder", "SHA1", 2,"16CHARSLONG12345", 256);
+					string shifrtextstarval=Shifr.Encrypt(shifrtextstarvalOpen,"sab","lab", "SHA1", 2,"16CHARSLONG12345", 256);
 
 
 

@@ -54,6 +54,7 @@ public class Menu : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+        addcoins.GetBalance();
         // The saved keys are themselves encrypted, so each lookup must encrypt the plain key name
         // with the same parameters used when it was written.
         string namename = Shifr.Encrypt("name", "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
@@ -277,10 +278,12 @@ public class Menu : MonoBehaviour {
         {
             Music.isovergame = true;
         }
+        Music.SaveMusic();
     }
     public void PressSound()
     {
         Music.isvoice = !Music.isvoice;
+        Music.SaveMusic();
     }
     public void PressSAB()
     {

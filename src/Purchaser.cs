@@ -114,7 +114,7 @@ public class Purchaser :MonoBehaviour, IStoreListener
         }
         if (e.purchasedProduct.definition.id == "ads")
         {            
-            string namepayload = Shifr.Encrypt("ads", "YOUR_PASSPHRASE", "YOUR_SALT", "SHA1", 2, "16CHARSLONG12345", 256);
+            string namepayload = Shifr.Encrypt("ads", "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
             forAbout.bannerView.Destroy();
             string Payload = "1";
             PlayerPrefs.SetString(namepayload, Payload);

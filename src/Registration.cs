@@ -59,12 +59,12 @@ public class Registration : MonoBehaviour
         {
             MyAnalytics.MainAnalytics("country_" + countryobj.countryArray[poscount] + "_selected", string.Empty);   
 				             
-            string namepayload = Shifr.Encrypt ("name", "YOUR_PASSPHRASE", "YOUR_SALT", "SHA1", 2, "16CHARSLONG12345", 256);
-            string Payload = Shifr.Encrypt (Name, "YOUR_PASSPHRASE", "YOUR_SALT", "SHA1", 2, "16CHARSLONG12345", 256);
+            string namepayload = Shifr.Encrypt ("name", "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
+            string Payload = Shifr.Encrypt (Name, "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
             PlayerPrefs.SetString(namepayload, Payload);
 
-            string namepayload1 = Shifr.Encrypt ("country", "YOUR_PASSPHRASE", "YOUR_SALT", "SHA1", 2, "16CHARSLONG12345", 256);
-            string Payload1 = Shifr.Encrypt (poscount.ToString (), "YOUR_PASSPHRASE", "YOUR_SALT", "SHA1", 2, "16CHARSLONG12345", 256);
+            string namepayload1 = Shifr.Encrypt ("country", "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
+            string Payload1 = Shifr.Encrypt (poscount.ToString (), "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
             PlayerPrefs.SetString(namepayload1, Payload1);
 			
             PlayerPrefs.Save();

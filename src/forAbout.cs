@@ -70,7 +70,7 @@ public class forAbout : MonoBehaviour {
 		StartCoroutine(Login());	
 		// If this encrypted "ads" key is in PlayerPrefs, no AdMob banner or interstitial is
 		// created, and bannerView and interstitial are not assigned here.
-		string myshifrs = Shifr.Encrypt("ads", "SHIFR_PASSPHRASE", "SHIFR_SALT", "SHA1", 2, "16CHARSLONG12345", 256);	
+		string myshifrs = Shifr.Encrypt("ads", "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);	
 		if (!PlayerPrefs.HasKey(myshifrs))
 		{				
 			string adUnitIds = "ADMOB_BANNER_UNIT_ID";
@@ -106,7 +106,7 @@ public class forAbout : MonoBehaviour {
 		{
 			isstart=true;
 			
-			string myshifrs = Shifr.Encrypt("ads", "SHIFR_PASSPHRASE", "SHIFR_SALT", "SHA1", 2, "16CHARSLONG12345", 256);	
+			string myshifrs = Shifr.Encrypt("ads", "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);	
 			if (!PlayerPrefs.HasKey(myshifrs))
 			{				
 				// Strip banners follow the same "ads" key as the AdMob ads. Custom banners are

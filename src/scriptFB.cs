@@ -170,8 +170,8 @@ public class scriptFB : MonoBehaviour {
 		
 		// The key and the value are both encrypted. The value is "last first", for example "Smith
 		// John".
-		string myshifrs = Shifr.Encrypt("name", "SHIFR_PASSPHRASE", "SHIFR_SALT", "SHA1", 2, "16CHARSLONG12345", 256);
-		string inputstr = Shifr.Encrypt(fbname + " " + fbfirstname, "SHIFR_PASSPHRASE", "SHIFR_SALT", "SHA1", 2, "16CHARSLONG12345", 256);
+		string myshifrs = Shifr.Encrypt("name", "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
+		string inputstr = Shifr.Encrypt(fbname + " " + fbfirstname, "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
 		PlayerPrefs.SetString(myshifrs, inputstr);
 		
 		
@@ -255,14 +255,14 @@ public class scriptFB : MonoBehaviour {
 	/// </summary>
 	void AuthCallback(bool success)
 	{
-		string fff = Shifr.Encrypt("score", "SHIFR_PASSPHRASE", "SHIFR_SALT", "SHA1", 2, "16CHARSLONG12345", 256);
+		string fff = Shifr.Encrypt("score", "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
 		
 		if (PlayerPrefs.HasKey(fff)) 
 		{ 
 		string proveerka = PlayerPrefs.GetString(fff);
 			// The stored value decrypts to decimal text. Convert.ToInt32 throws if that text is
 			// not a number.
-			int number2 = Convert.ToInt32(Shifr.Decrypt(proveerka, "SHIFR_PASSPHRASE", "SHIFR_SALT", "SHA1", 2, "16CHARSLONG12345", 256));	
+			int number2 = Convert.ToInt32(Shifr.Decrypt(proveerka, "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256));	
 			Social.ReportScore(number2, "LEADERBOARD_ID", ReportScoreCallback);	
 		}
 		
@@ -276,10 +276,10 @@ public class scriptFB : MonoBehaviour {
 	
 	public void ShowLeaderboard()
 	{
-		string fff = Shifr.Encrypt("score", "SHIFR_PASSPHRASE", "SHIFR_SALT", "SHA1", 2, "16CHARSLONG12345", 256);
+		string fff = Shifr.Encrypt("score", "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
 		if (PlayerPrefs.HasKey(fff)) {
 			string proveerka = PlayerPrefs.GetString (fff);
-			int number2 = Convert.ToInt32 (Shifr.Decrypt (proveerka, "SHIFR_PASSPHRASE", "SHIFR_SALT", "SHA1", 2, "16CHARSLONG12345", 256)); 
+			int number2 = Convert.ToInt32 (Shifr.Decrypt (proveerka, "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256)); 
 			
 			Social.ReportScore(number2, "LEADERBOARD_ID", ReportScoreCallback);
 		}
