@@ -383,26 +383,6 @@ public class Main : MonoBehaviour
 				// give 30 coins whether the match was won or lost.
 				coinsadd = 10 * playergoal1;
 
-				int scoreScore=0;
-				string shifrtextscoreOpen="score";
-				string shifrtextscore=Shifr.Encrypt(shifrtextscoreOpen,"sab","lab", "SHA1", 2,"16CHARSLONG12345", 256);
-
-				// The lifetime score is stored encrypted. A missing key starts it at 0, and a
-				// stored value that does not decrypt to an integer makes Convert.ToInt32 throw.
-				if (PlayerPrefs.HasKey (shifrtextscore)) {
-					string shifrtextscorevalOpen = Shifr.Decrypt (PlayerPrefs.GetString (shifrtextscore), "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
-					scoreScore = System.Convert.ToInt32 (shifrtextscorevalOpen);
-				}
-				scoreScore += coinsadd;
-
-
-
-				string shifrtextscore1=Shifr.Encrypt("score","sab","lab", "SHA1", 2,"16CHARSLONG12345", 256);
-
-				string shifrtextscoreval=Shifr.Encrypt(scoreScore.ToString(),"sab","lab", "SHA1", 2,"16CHARSLONG12345", 256);
-
-				PlayerPrefs.SetString (shifrtextscore1, shifrtextscoreval);
-				//end
 				
 			txtUser1Result.text = Menu.Name;
 			flag1Result.sprite = CountryController.spflag;
@@ -463,6 +443,26 @@ public class Main : MonoBehaviour
 
 				Music.isovergame = true;
 			}
+				int scoreScore=0;
+				string shifrtextscoreOpen="score";
+				string shifrtextscore=Shifr.Encrypt(shifrtextscoreOpen,"sab","lab", "SHA1", 2,"16CHARSLONG12345", 256);
+
+				// The lifetime score is stored encrypted. A missing key starts it at 0, and a
+				// stored value that does not decrypt to an integer makes Convert.ToInt32 throw.
+				if (PlayerPrefs.HasKey (shifrtextscore)) {
+					string shifrtextscorevalOpen = Shifr.Decrypt (PlayerPrefs.GetString (shifrtextscore), "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
+					scoreScore = System.Convert.ToInt32 (shifrtextscorevalOpen);
+				}
+				scoreScore += coinsadd;
+
+
+
+				string shifrtextscore1=Shifr.Encrypt("score","sab","lab", "SHA1", 2,"16CHARSLONG12345", 256);
+
+				string shifrtextscoreval=Shifr.Encrypt(scoreScore.ToString(),"sab","lab", "SHA1", 2,"16CHARSLONG12345", 256);
+
+				PlayerPrefs.SetString (shifrtextscore1, shifrtextscoreval);
+				//end
 			server.score=coinsadd;
 			server.addpos=true;
 

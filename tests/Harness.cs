@@ -8,6 +8,7 @@ using System.Runtime.CompilerServices;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using System.Text.Json.Nodes;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -19,6 +20,7 @@ using Xunit;
 public sealed class Game : IDisposable
 {
     public readonly GameServer Server;
+    public readonly string Url;
     public readonly string Data = Directory.CreateTempSubdirectory("game").FullName;
     readonly StringWriter output = new StringWriter();
     readonly TextWriter console = Console.Out;
@@ -33,7 +35,8 @@ public sealed class Game : IDisposable
         {
             Server = GameServer.Start(port, Path.Combine(Data, "server.json"));
         }
-        Environment.SetEnvironmentVariable("WWW_SERVER", "http://127.0.0.1:" + port);
+        Url = "http://127.0.0.1:" + port + "/";
+        Environment.SetEnvironmentVariable("WWW_SERVER", Url);
         Environment.SetEnvironmentVariable("GAME_DATA", Path.Combine(Data, "player"));
         Environment.SetEnvironmentVariable("FB_PROFILE", facebook);
         Console.SetOut(output);
@@ -86,6 +89,26 @@ public sealed class Game : IDisposable
         string name = Shifr.Encrypt(key, "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
         return PlayerPrefs.HasKey(name) ? Shifr.Decrypt(PlayerPrefs.GetString(name), "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256) : null;
     }
+
+    public void Save(string key, string value)
+    {
+        PlayerPrefs.SetString(Shifr.Encrypt(key, "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256), Shifr.Encrypt(value, "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256));
+    }
+
+    /// <summary>A player of the server stand-in with a recorded lineup.</summary>
+    public JsonNode Opponent(string name, string country, int score, string fbId = "", params string[] positions)
+    {
+        var player = JsonNode.Parse("{\"device_id\":\"" + name + "\",\"token\":\"" + name + "\",\"star\":2,\"boots\":3,\"hair\":2,\"skin\":5,\"form\":4,\"fans\":[1,3]}");
+        player["name"] = name;
+        player["country"] = country;
+        player["score"] = score;
+        player["fb_id"] = fbId;
+        player["positions"] = positions.Length == 0 ? null : new JsonArray(positions.Select(p => (JsonNode)p).ToArray());
+        Server.Data["players"].AsArray().Add(player);
+        return player;
+    }
+
+    public JsonNode Me => Server.Data["players"].AsArray().First(p => (string)p["device_id"] == SystemInfo.deviceUniqueIdentifier);
 
     /// <summary>Registers through the registration canvas, then starts again in the menu.</summary>
     public void Register(string name = "Ann", int rights = 1)
