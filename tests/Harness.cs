@@ -53,7 +53,7 @@ public sealed class Game : IDisposable
     {
         PlayerPrefs.Save();
         fresh ??= typeof(Menu).Assembly.GetTypes().Concat(typeof(GameObject).Assembly.GetTypes())
-            .Where(t => t.Namespace != "UnityEngine" && !t.ContainsGenericParameters)
+            .Where(t => t != typeof(Engine) && !t.ContainsGenericParameters)
             .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
             .ToDictionary(f => f, f =>
             {

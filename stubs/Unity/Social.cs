@@ -15,11 +15,11 @@ namespace UnityEngine.SocialPlatforms
 
     public class LocalUser
     {
-        public bool authenticated;
+        public bool authenticated => Social.signedIn;
 
         public void Authenticate(Action<bool> callback)
         {
-            authenticated = Social.Active != null;
+            Social.signedIn = Social.Active != null;
             Debug.Log("Social: local user " + (authenticated ? "signed in" : "not signed in"));
             callback(authenticated);
         }
@@ -31,6 +31,7 @@ namespace UnityEngine
     public static class Social
     {
         public static SocialPlatforms.ISocialPlatform Active;
+        internal static bool signedIn;
         public static SocialPlatforms.LocalUser localUser = new SocialPlatforms.LocalUser();
 
         public static void ReportScore(long score, string board, Action<bool> callback)
