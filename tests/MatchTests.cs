@@ -76,17 +76,13 @@ public class MatchTests
     }
 
     /// <summary>
-    /// Bob's lineups make every round's outcome known: 1 both passes intercepted, 2 his shot from
+    /// Plays a whole match against Bob, whose lineups make every round's outcome known: 1 both passes intercepted, 2 his shot from
     /// an outer lane misses and Ann scores, 3 Ann's keeper on his lane saves and Ann scores, 4 his
-    /// keeper saves and he scores, 5 Ann shoots from an outer lane and his shot is saved.
+    /// keeper saves and he scores, 5 Ann shoots from an outer lane and his shot is saved: Ann wins 2:1.
     /// </summary>
-    [Fact]
-    public void AMatchOfFiveRoundsScoresPaysAndRecordsTheLineup()
+    static void PlayBob(Game game)
     {
-        using var game = Registered(stars: 2);
         game.Opponent("Bob", "DE", 50, "", "00005", "00006", "00003", "40001", "00002");
-        game.Save("coins", "40");
-        game.Restart();
         game.Run("press Menu.PressStart", "wait 3");
         for (int round = 1; round <= 5; round++)
         {
@@ -95,6 +91,15 @@ public class MatchTests
             game.Run("press Main.PressStart", "wait 20");
         }
         game.Run("wait 5");
+    }
+
+    [Fact]
+    public void AMatchOfFiveRoundsScoresPaysAndRecordsTheLineup()
+    {
+        using var game = Registered(stars: 2);
+        game.Save("coins", "40");
+        game.Restart();
+        PlayBob(game);
         Assert.True(game.Active("Main.canvasResult"));
         Assert.Equal(Main.ishome ? "2:1" : "1:2", game.Text("Main.txtResultResult"));
         Assert.Equal(3, Menu.starcount);
@@ -115,6 +120,14 @@ public class MatchTests
         var drawn = JsonNode.Parse(http.GetStringAsync(game.Url + "api/v1/find/").Result);
         Assert.Equal("Ann", (string)drawn["name"]);
         Assert.Equal("32516", (string)drawn["positions"][4]);
+    }
+
+    [Fact]
+    public void AWinKeepsThreeStars()
+    {
+        using var game = Registered(stars: 3);
+        PlayBob(game);
+        Assert.Equal("3", game.Saved("star"));
     }
 
     [Fact]
