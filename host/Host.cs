@@ -50,7 +50,12 @@ public static class Host
                 default: Console.WriteLine("unknown command: " + words[0]); break;
             }
         }
-        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is MissingMemberException)
+        catch (System.Reflection.TargetInvocationException e)
+        {
+            Debug.LogException(e.InnerException);
+            Engine.Frame();
+        }
+        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is MissingMemberException || e is NullReferenceException)
         {
             Console.WriteLine("usage: press Type.Method [arg] | type Type.field text | drag name x | wait seconds | focus | show [name] | quit (" + e.Message + ")");
         }

@@ -18,8 +18,6 @@ public class GameServer
     readonly string file;
     readonly System.Random random = new System.Random();
     public readonly JsonObject Data;
-    /// <summary>Every request, as method and path with query, newest last.</summary>
-    public readonly List<string> Requests = new List<string>();
 
     public static void Main()
     {
@@ -67,7 +65,6 @@ public class GameServer
             object answer;
             lock (Data)
             {
-                Requests.Add(request.HttpMethod + " " + request.Url.PathAndQuery);
                 answer = Answer(request.Url.AbsolutePath, HttpUtility.ParseQueryString(request.Url.Query), HttpUtility.ParseQueryString(body), body, (request.Headers["Authorization"] ?? "").Replace("Token ", ""));
                 if (request.HttpMethod == "POST")
                 {

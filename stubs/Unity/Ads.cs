@@ -19,7 +19,7 @@ namespace GoogleMobileAds.Api
     public class BannerView
     {
         public readonly string adUnitId;
-        public bool Loaded, Shown, Destroyed;
+        public bool Shown, Destroyed;
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<EventArgs> OnAdFailedToLoad;
 
@@ -30,7 +30,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            Loaded = Shown = true;
+            Shown = true;
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }
 
@@ -52,13 +52,13 @@ namespace GoogleMobileAds.Api
 
     public class InterstitialAd
     {
-        public bool Loaded;
-
         public InterstitialAd(string adUnitId)
         {
         }
 
-        public void LoadAd(AdRequest request) => Loaded = true;
+        public void LoadAd(AdRequest request)
+        {
+        }
 
         public void Show() => UnityEngine.Debug.Log("AdMob interstitial shown");
     }
@@ -123,7 +123,6 @@ namespace UnityEngine.Advertisements
 
 public class AdFinishedEventArgs : EventArgs
 {
-    public bool IsCompletedView = true;
 }
 
 public static class Vungle

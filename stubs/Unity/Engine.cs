@@ -195,11 +195,6 @@ namespace UnityEngine
             parent = p;
             p?.children.Add(this);
         }
-
-        internal override Component Copy()
-        {
-            throw new InvalidOperationException("a transform is copied with its object");
-        }
     }
 
     public class RectTransform : Transform

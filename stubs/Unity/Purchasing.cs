@@ -44,7 +44,6 @@ namespace UnityEngine.Purchasing
     public class ProductDefinition
     {
         public string id, storeSpecificId;
-        public ProductType type;
     }
 
     public class Product
@@ -69,7 +68,7 @@ namespace UnityEngine.Purchasing
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIds)
         {
             storeIds.ids.TryGetValue(GooglePlay.Name, out string storeId);
-            products.all.Add(new Product { definition = new ProductDefinition { id = id, storeSpecificId = storeId ?? id, type = type } });
+            products.all.Add(new Product { definition = new ProductDefinition { id = id, storeSpecificId = storeId ?? id } });
             return this;
         }
     }
