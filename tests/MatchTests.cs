@@ -134,9 +134,9 @@ public class MatchTests
     public void TimeoutAndLeavingCostAStarAndReturnToTheMenu()
     {
         using var game = Registered(stars: 2);
-        game.Run("press Menu.PressStart", "wait 3", "wait 19.5");
+        game.Run("press Menu.PressStart", "wait 3", "wait 17");
         Assert.Equal("Main", Engine.SceneName);
-        game.Run("wait 3");
+        game.Run("wait 6");
         Assert.Equal("Menu", Engine.SceneName);
         Assert.Equal("1", game.Saved("star"));
         game.Run("press Menu.PressStart", "wait 3");

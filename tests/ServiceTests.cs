@@ -56,9 +56,9 @@ public class ServiceTests
         game.Run("press Menu.PressBanerCustom");
         Assert.Contains("OpenURL http://store.example/apps/", game.Log);
         Assert.Equal(2, Engine.Objects.Count(o => o.name == "banerline.element(Clone)" && o.GetComponent<RawImage>().texture != null));
-        float y = game["banerline.Panelbaner"].transform.position.y;
+        Assert.InRange(game["banerline.Panelbaner"].transform.position.y, 15, 16);
         game.Run("wait 5.5", "press banerline.PressBaner");
-        Assert.Equal(y + 32, game["banerline.Panelbaner"].transform.position.y, 0);
+        Assert.InRange(game["banerline.Panelbaner"].transform.position.y, 47, 48);
         Assert.EndsWith("OpenURL http://store.example/apps/beta", game.Log.TrimEnd());
         for (int visit = 1; visit <= 3; visit++)
         {
