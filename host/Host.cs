@@ -97,7 +97,8 @@ public static class Host
     static void TypeText(string target, string text)
     {
         string[] parts = target.Split('.');
-        object field = Script(parts[0]).GetType().GetField(parts[1]).GetValue(Script(parts[0]));
+        Component script = Script(parts[0]);
+        object field = script.GetType().GetField(parts[1]).GetValue(script);
         if (field is InputField input)
         {
             input.text = text;

@@ -6,8 +6,6 @@ using Xunit;
 
 public class GameTests
 {
-    static readonly string[] lineup = { "drag Main.players[0] 0", "drag Main.players[1] -20", "drag Main.players[2] 40", "drag Main.players[3] -40", "drag Main.players[4] 20" };
-
     [Fact]
     public void RegisterSavesNameAndCountryTellsTheServerAndOpensTheTutorial()
     {

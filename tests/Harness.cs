@@ -19,6 +19,9 @@ using Xunit;
 /// </summary>
 public sealed class Game : IDisposable
 {
+    /// <summary>Drags the five figures of a match onto lanes 0, -20, 40, -40 and 20.</summary>
+    public static readonly string[] Lineup = { "drag Main.players[0] 0", "drag Main.players[1] -20", "drag Main.players[2] 40", "drag Main.players[3] -40", "drag Main.players[4] 20" };
+
     public readonly GameServer Server;
     public readonly string Url;
     public readonly string Data = Directory.CreateTempSubdirectory("game").FullName;

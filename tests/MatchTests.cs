@@ -8,8 +8,6 @@ using Xunit;
 
 public class MatchTests
 {
-    static readonly string[] lineup = { "drag Main.players[0] 0", "drag Main.players[1] -20", "drag Main.players[2] 40", "drag Main.players[3] -40", "drag Main.players[4] 20" };
-
     static Game Registered(int stars = 0)
     {
         var game = new Game();
@@ -68,7 +66,7 @@ public class MatchTests
         Assert.Equal("Bob", game.Text("Main.txtUser" + side));
         Assert.Equal("flag Germany", game["Main.flag" + side].GetComponent<Image>().sprite.name);
         Assert.Equal(new[] { true, true, false }, Enumerable.Range(0, 3).Select(i => game.Active("Main.star" + side + "[" + i + "]")));
-        game.Run(lineup);
+        game.Run(Game.Lineup);
         game.Run("press Main.PressStart", "wait 2.6");
         Assert.Equal(Skins.clBootsStatic[3].ToString(), game["Opponent.imgBoots"].GetComponent<Image>().color.ToString());
         Assert.Equal("Opponent.horvat", game["Opponent.imgBody"].GetComponent<Image>().sprite.name);
@@ -140,7 +138,7 @@ public class MatchTests
         Assert.Equal("Menu", Engine.SceneName);
         Assert.Equal("1", game.Saved("star"));
         game.Run("press Menu.PressStart", "wait 3");
-        game.Run(lineup);
+        game.Run(Game.Lineup);
         game.Run("press Main.PressStart", "wait 4", "focus", "wait 0.1");
         Assert.Equal("Menu", Engine.SceneName);
         Assert.Equal("0", game.Saved("star"));

@@ -50,7 +50,8 @@ public class ShopTests
         game.Run("press Shop.CloseShop", "press Menu.PressStart", "wait 3");
         Assert.Equal(Skins.clBootsStatic[2].ToString(), game["Player.imgBoots"].GetComponent<Image>().color.ToString());
         Assert.Equal("Player.horvat", game["Player.imgBody"].GetComponent<Image>().sprite.name);
-        game.Run("drag Main.players[0] 0", "drag Main.players[1] -20", "drag Main.players[2] 40", "drag Main.players[3] -40", "drag Main.players[4] 20", "press Main.PressStart", "wait 2.6");
+        game.Run(Game.Lineup);
+        game.Run("press Main.PressStart", "wait 2.6");
         Assert.True(game.Active("Main.fan[0]"));
         Assert.False(game.Active("Main.fan[1]"));
     }
