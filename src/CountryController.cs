@@ -22,7 +22,8 @@ public class CountryController : MonoBehaviour {
         Sprite[] flags = new Sprite[countryArraystatic.Length];
         for (int i = 0; i < flags.Length; i++)
         {
-            flags[i] = new Sprite("flag " + countryArraystatic[i]);
+            flags[i] = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0, 0), 1);
+            flags[i].name = "flag " + countryArraystatic[i];
         }
         return flags;
     }

@@ -18,14 +18,12 @@ namespace GoogleMobileAds.Api
 
     public class BannerView
     {
-        public readonly string adUnitId;
         public bool Shown, Destroyed;
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<EventArgs> OnAdFailedToLoad;
 
         public BannerView(string adUnitId, AdSize size, AdPosition position)
         {
-            this.adUnitId = adUnitId;
         }
 
         public void LoadAd(AdRequest request)

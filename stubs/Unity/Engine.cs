@@ -49,7 +49,6 @@ namespace UnityEngine
 
         public RectTransform transform => (RectTransform)components[0];
         public GameObject gameObject => this;
-        public bool activeSelf => active;
         public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value)
