@@ -125,10 +125,11 @@ public static class Host
         Engine.Frame();
     }
 
-    /// <summary>Every active text, as name: text.</summary>
+    /// <summary>Every active text, as name: text, and every shown picture, as name: picture.</summary>
     public static string ShowScreen()
     {
-        return string.Join("\n", Engine.Objects.Where(o => o.activeInHierarchy && o.GetComponent<Text>() != null).Select(o => o.name + ": " + o.GetComponent<Text>().text));
+        return string.Join("\n", Engine.Objects.Where(o => o.activeInHierarchy && (o.GetComponent<Text>() != null || o.GetComponent<RawImage>()?.texture != null))
+            .Select(o => o.name + ": " + (o.GetComponent<Text>()?.text ?? o.GetComponent<RawImage>().texture.name)));
     }
 
     public static string State(GameObject o)

@@ -20,7 +20,9 @@ public static class Scenes
         Engine.Scenes["About"] = () =>
         {
             Script<forAbout>();
-            forAbout.isabout = true;
+            var about = Script<About>();
+            about.panel = Obj("About.panel", about.transform).transform;
+            about.element = Row("About.element", about.panel, null, typeof(RawImage), typeof(RawImage));
         };
     }
 
@@ -99,6 +101,7 @@ public static class Scenes
     {
         var main = Script<Main>();
         Script<Music>();
+        Script<server>();
         Fill(Script<addcoins>(), null, "bonus");
         for (int i = 0; i < 5; i++)
         {
@@ -108,7 +111,7 @@ public static class Scenes
         }
         main.clGoal = green;
         main.clMiss = grey;
-        Fill(main, null, "fan", "fanopponent", "panelGoal", "panelFail", "panelTimeout", "canvasResult", "loading", "coinanim", "ball");
+        Fill(main, null, "fan", "fanopponent", "panelGoal", "panelFail", "panelTimeout", "canvasResult", "loading", "coinanim", "ball", "star1Result", "star2Result");
     }
 
     static GameObject Obj(string name, Transform parent = null, bool active = true, params Type[] components)

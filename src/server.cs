@@ -48,6 +48,11 @@ public class server : MonoBehaviour {
     bool islogin;
     bool iscountry;
 
+    void Start () {
+        // The top three are read anew in each scene; until they arrive, no row shows the last answer.
+        CountryName = new string[3];
+    }
+
     void Update () {
         if (Access_token == string.Empty)
         {
@@ -59,7 +64,7 @@ public class server : MonoBehaviour {
             return;
         }
         // A Facebook id that becomes known after the registration is sent again with it.
-        if (scriptFB.MyUser != fbid && Saved("name") != string.Empty)
+        if (scriptFB.MyUser != fbid && Saved("country") != string.Empty)
         {
             fbid = scriptFB.MyUser;
             adduser = true;

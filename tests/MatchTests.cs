@@ -97,20 +97,25 @@ public class MatchTests
         using var game = Registered(stars: 2);
         game.Save("coins", "40");
         game.Restart();
+        // This seed's coin flip makes Ann the away side, whose lifetime score is saved too.
+        UnityEngine.Random.InitState(3);
         PlayBob(game);
+        Assert.False(Main.ishome);
         Assert.True(game.Active("Main.canvasResult"));
-        Assert.Equal(Main.ishome ? "2:1" : "1:2", game.Text("Main.txtResultResult"));
+        Assert.Equal("1:2", game.Text("Main.txtResultResult"));
+        Assert.Equal(new[] { true, true, false, true, true, true }, Enumerable.Range(0, 6).Select(i => game.Active("Main.star" + (1 + i / 3) + "Result[" + i % 3 + "]")));
         Assert.Equal(3, Menu.starcount);
         Assert.Equal("3", game.Saved("star"));
         Assert.Equal("60", game.Saved("coins"));
         Assert.Equal("20", game.Saved("score"));
+        Assert.Equal(new[] { "32514", "32514", "32514", "32514", "32516" }, game.Me["positions"].AsArray().Select(p => (string)p));
+        Assert.Equal(20, (int)game.Me["score"]);
         game.Run("focus");
         Assert.Equal("Main", Engine.SceneName);
         Assert.Equal("3", game.Saved("star"));
         game.Run("press Main.PressGameover", "wait 0.2");
         Assert.Equal("Menu", Engine.SceneName);
-        Assert.Equal(new[] { "32514", "32514", "32514", "32514", "32516" }, game.Me["positions"].AsArray().Select(p => (string)p));
-        Assert.Equal(20, (int)game.Me["score"]);
+        Assert.Equal("2.  France:  20", game.Text("Menu.txtCountrytext[1]"));
         game.Server.Data["players"].AsArray().Remove(game.Server.Data["players"].AsArray().First(p => (string)p["name"] == "Bob"));
         var http = new HttpClient();
         string token = (string)JsonNode.Parse(http.PostAsync(game.Url + "api/v1/login/", new StringContent("device_id=other", System.Text.Encoding.UTF8, "application/x-www-form-urlencoded")).Result.Content.ReadAsStringAsync().Result)["token"];

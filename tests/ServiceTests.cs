@@ -16,8 +16,12 @@ public class ServiceTests
     {
         using var game = new Game(facebook: profile);
         game.Opponent("Bob", "DE", 50, "8");
-        game.Opponent("Cid", "FR", 20, "9");
+        game.Opponent("Cid", "FR", 20);
         game.Register();
+        game.Run("press Menu.PressLeaderBoardPersonal", "wait 0.1");
+        Assert.Equal(3, Rows(game, "Leaderboard.elementworld").Length);
+        Assert.DoesNotContain(Engine.Objects, o => o.name == "Leaderboard.elementworld(Clone)" && o.GetComponent<Image>().color.b < 0.1f);
+        game.Restart();
         game.Run("press scriptFB.Login", "wait 0.2");
         game.Me["score"] = 10;
         game.Run("press Menu.PressLeaderBoardPersonal", "wait 0.1");
@@ -74,15 +78,16 @@ public class ServiceTests
     }
 
     [Fact]
-    public void AboutBringsTheStudiosProjects()
+    public void AboutShowsTheStudiosProjectsOpensTheirLinksAndGoesBack()
     {
         using var game = new Game();
         game.Register();
-        game.Run("press Menu.PressSAB", "wait 0.2");
+        string shown = game.Run("press Menu.PressSAB", "wait 0.2", "show");
         Assert.Equal("About", Engine.SceneName);
-        Assert.Equal(2, forAbout.count);
-        Assert.Equal("http://store.example/apps/beta", forAbout.link[1]);
-        Assert.All(new[] { 0, 1 }, i => Assert.True(forAbout.icon_tex[i] != null && forAbout.baner_tex[i] != null));
+        Assert.Contains(string.Join("\n", new[] { 1, 2, 11, 12 }.Select((id, i) => "About.element." + i % 2 + ": https://ads.adserver.example/api/v1/ads/project-file/" + id + "/")), shown);
+        Assert.EndsWith("OpenURL http://store.example/apps/beta", game.Run("press About.PressProject 1").TrimEnd());
+        game.Run("press About.PressBack", "wait 0.1");
+        Assert.Equal("Menu", Engine.SceneName);
     }
 
     [Fact]
@@ -97,6 +102,7 @@ public class ServiceTests
         }
         using var game = new Game(facebook: profile);
         game.Run("wait 0.2", "press scriptFB.Login", "wait 0.1");
+        Assert.Null(game.Me["country"]);
         Assert.Equal(("7", "Ann", "Lee", "ann@example.com"), (scriptFB.MyUser, scriptFB.fbfirstname, scriptFB.fbname, scriptFB.fbemail));
         Assert.Equal("7,8,", Leaderboard.friendIdstr);
         Assert.Equal(100, addcoins.coin);

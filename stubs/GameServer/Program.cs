@@ -157,7 +157,16 @@ public class GameServer
         var ranked = Players.Where(p => p["name"] != null).OrderByDescending(p => (int)p["score"]).ToList();
         var local = ranked.Where(p => (string)p["country"] == (string)me["country"]).ToList();
         var mates = ranked.Where(p => friends.Contains((string)p["fb_id"])).ToList();
-        object Rows(List<JsonNode> list) => list.Take(50).Select(p => new { name = (string)p["name"], score = (int)p["score"], fb_id = (string)p["fb_id"] ?? "" });
+        // A player without Facebook is listed without an fb_id.
+        object Rows(List<JsonNode> list) => list.Take(50).Select(p =>
+        {
+            var row = new JsonObject { ["name"] = (string)p["name"], ["score"] = (int)p["score"] };
+            if (!string.IsNullOrEmpty((string)p["fb_id"]))
+            {
+                row["fb_id"] = (string)p["fb_id"];
+            }
+            return row;
+        });
         return new
         {
             my_pos_world = ranked.IndexOf(me) + 1,

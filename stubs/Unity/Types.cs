@@ -89,7 +89,7 @@ namespace UnityEngine
     {
         static System.Random rng = new System.Random();
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
-        public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
+        public static void InitState(int seed) => rng = new System.Random(seed);
     }
 
     public class AnimationCurve
@@ -230,8 +230,6 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture;
-
         public Sprite(string name = "Sprite")
         {
             this.name = name;
@@ -239,7 +237,7 @@ namespace UnityEngine
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
         {
-            return new Sprite(texture.name ?? "Sprite") { texture = texture };
+            return new Sprite(texture.name ?? "Sprite");
         }
     }
 
