@@ -288,7 +288,7 @@ public class Leaderboard : MonoBehaviour
         WWWForm form = new WWWForm();
         headers.Add("Authorization", "Token " + server.Access_token);
         headers.Add("Content-Type", "application/json; charset=utf-8");
-        string url = "http://api3.example/api/v1/leader-board-data/?game_name=football&fb_friends=" + friendIdstr + string.Empty;
+        string url = "https://api3.example/api/v1/leader-board-data/?game_name=football&fb_friends=" + friendIdstr + string.Empty;
         WWW idurlAll = new WWW(url, null, headers);
         if (!idurlAll.isDone)
         {

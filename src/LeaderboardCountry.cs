@@ -54,7 +54,7 @@ public class LeaderboardCountry : MonoBehaviour
                 }
                 if (num == 3)
                 {
-                    rectTransform2.GetComponent<Text>().text = country_name[i].ToString();
+                    rectTransform2.GetComponent<Text>().text = country_name[i];
                 }
                 if (num == 4)
                 {
@@ -72,7 +72,7 @@ public class LeaderboardCountry : MonoBehaviour
         WWWForm form = new WWWForm();
         headers.Add("Authorization", "Token " + server.Access_token);
         headers.Add("Content-Type", "application/json; charset=utf-8");
-        string url = "http://api3.example/api/v1/leader-board-data/?game_name=football";
+        string url = "https://api3.example/api/v1/leader-board-data/?game_name=football";
         WWW idurlAll = new WWW(url, null, headers);
         if (!idurlAll.isDone)
         {

@@ -545,7 +545,7 @@ public class Main : MonoBehaviour
 				if (isplayerplay) {
 					players [thisplayer].GetComponent<RectTransform> ().anchoredPosition = Vector3.Lerp (players [thisplayer].GetComponent<RectTransform> ().anchoredPosition, startposplayer, Time.deltaTime * 15);
 
-					if (Math.Abs (players [thisplayer].GetComponent<RectTransform> ().anchoredPosition.x - finishposplayer.x) < 2) {
+					if (Math.Abs (players [thisplayer].GetComponent<RectTransform> ().anchoredPosition.x - startposplayer.x) < 2) {
 						players [thisplayer].GetComponent<RectTransform> ().anchoredPosition = startposplayer;
 					}
 				}
@@ -554,7 +554,7 @@ public class Main : MonoBehaviour
 			if (thisopponent > 0) {
 				if (isopponentplay) {
 					opponents [thisopponent].GetComponent<RectTransform> ().anchoredPosition = Vector3.Lerp (opponents [thisopponent].GetComponent<RectTransform> ().anchoredPosition, startposopponent, Time.deltaTime * 15);
-					if (Math.Abs (opponents [thisopponent].GetComponent<RectTransform> ().anchoredPosition.x - finishposopponent.x) < 2) {
+					if (Math.Abs (opponents [thisopponent].GetComponent<RectTransform> ().anchoredPosition.x - startposopponent.x) < 2) {
 						opponents [thisopponent].GetComponent<RectTransform> ().anchoredPosition = startposopponent;
 					}
 				}
@@ -1400,7 +1400,7 @@ public class Main : MonoBehaviour
 		int h = Convert.ToInt32 ((Screen.height) * 0.4f);
 		int w = Convert.ToInt32 (Screen.width);
 		Texture2D tex = new Texture2D (h, h, TextureFormat.RGB24, false);
-		tex.ReadPixels (new Rect (w / 2 - h / 2, Screen.height * 0.4f, w / 2 + h / 2, Screen.height * 0.7f), 0, 0);
+		tex.ReadPixels (new Rect (w / 2 - h / 2, Screen.height * 0.4f, h, h), 0, 0);
 		tex.Apply ();
 
 		MyImage = tex;

@@ -125,8 +125,9 @@ public class Player : MonoBehaviour {
             if (Input.GetMouseButtonDown(0))
             {
                 // Dragging starts only if the ray under the pointer hits an object with this
-                // object's name. The hit transform is null when nothing is hit.
-                if (Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero).transform.name == gameObject.transform.name)
+                // object's name. The hit transform is null when nothing is hit, and then no drag starts.
+                var downHit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
+                if (downHit.transform != null && downHit.transform.name == gameObject.transform.name)
                 {
                     // The paired up/down flags make each sound play once per press and once per
                     // release.
@@ -144,9 +145,9 @@ public class Player : MonoBehaviour {
                 }
             }
             // Raycast with zero direction only samples the point. The hit point supplies the new x
-            // while dragging, and y and z stay fixed.
+            // while dragging, and y and z stay fixed; a miss leaves x where it is.
             var rayHit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
-            if (ismove)
+            if (ismove && rayHit.transform != null)
             {
                 transform.position = new Vector3(rayHit.point.x, transform.position.y, transform.position.z);
             }

@@ -32,11 +32,12 @@ public class Player4Tutorial : MonoBehaviour
 				if (Input.GetMouseButtonDown (0)) {
 				
 					RaycastHit2D _ray = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
-					Debug.Log (_ray.transform.name);
+					if (_ray.transform != null)
+						Debug.Log (_ray.transform.name);
 				
 					// The hit is matched by name, not by reference, so any object with the same
 					// name also starts the drag.
-					if (_ray.transform.name == this.transform.name) {
+					if (_ray.transform != null && _ray.transform.name == this.transform.name) {
 						if(!isplayerup)
 						{
 							if (Music.isvoice == true) {
@@ -54,7 +55,7 @@ public class Player4Tutorial : MonoBehaviour
 			
 				RaycastHit2D _ray1 = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
 				// Only x follows the cursor. y and z are kept, so the drag stays on one row.
-				if (ismove)
+				if (ismove && _ray1.transform != null)
 					this.transform.position = new Vector3 (_ray1.point.x, this.transform.position.y, this.transform.position.z);
 				
 				
@@ -117,9 +118,10 @@ public class Player4Tutorial : MonoBehaviour
 				if (Input.GetMouseButtonDown (0)) {
 				
 					RaycastHit2D _ray = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
-					Debug.Log (_ray.transform.name);
+					if (_ray.transform != null)
+						Debug.Log (_ray.transform.name);
 				
-					if (_ray.transform.name == this.transform.name) {
+					if (_ray.transform != null && _ray.transform.name == this.transform.name) {
 					
 					
 						anim.SetBool ("ishold", true);
@@ -129,7 +131,7 @@ public class Player4Tutorial : MonoBehaviour
 				}
 			
 				RaycastHit2D _ray1 = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
-				if (ismove)
+				if (ismove && _ray1.transform != null)
 					this.transform.position = new Vector2 (_ray1.point.x, this.transform.position.y);
 				
 				
@@ -167,9 +169,10 @@ public class Player4Tutorial : MonoBehaviour
 				if (Input.GetMouseButtonDown (0)) {
 				
 					RaycastHit2D _ray = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
-					Debug.Log (_ray.transform.name);
+					if (_ray.transform != null)
+						Debug.Log (_ray.transform.name);
 				
-					if (_ray.transform.name == this.transform.name) {
+					if (_ray.transform != null && _ray.transform.name == this.transform.name) {
 					
 					
 						anim.SetBool ("ishold", true);
@@ -179,7 +182,7 @@ public class Player4Tutorial : MonoBehaviour
 				}
 			
 				RaycastHit2D _ray1 = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
-				if (ismove)
+				if (ismove && _ray1.transform != null)
 					this.transform.position = new Vector2 (_ray1.point.x, this.transform.position.y);
 				
 				

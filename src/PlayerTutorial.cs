@@ -28,9 +28,10 @@ public class PlayerTutorial : MonoBehaviour {
 				if (Input.GetMouseButtonDown (0)) {
 				
 					RaycastHit2D _ray = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
-					Debug.Log (_ray.transform.name);
+					if (_ray.transform != null)
+						Debug.Log (_ray.transform.name);
 				
-					if (_ray.transform.name == this.transform.name) {
+					if (_ray.transform != null && _ray.transform.name == this.transform.name) {
 					
 						if(!isplayerup)
 						{
@@ -49,7 +50,7 @@ public class PlayerTutorial : MonoBehaviour {
 				RaycastHit2D _ray1 = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
 				// Assigning a Vector2 sets world z to 0. Unlike Player4Tutorial, local z is not
 				// reset afterwards.
-				if (ismove)
+				if (ismove && _ray1.transform != null)
 					this.transform.position = new Vector2 (_ray1.point.x, this.transform.position.y);
 				
 				

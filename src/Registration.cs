@@ -42,7 +42,7 @@ public class Registration : MonoBehaviour
     }
     public void PressLeft()
     {
-        if (poscount != 0)
+        if (poscount > 0)
         {
             finishpos = new Vector3(finishpos.x + 90, panel.GetComponent<RectTransform>().anchoredPosition.y, 2);
             poscount--;

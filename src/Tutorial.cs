@@ -129,12 +129,11 @@ public class Tutorial : MonoBehaviour {
 			if (!isplayeronplace && !isopponentplace) {
 				ball.GetComponent<RectTransform> ().anchoredPosition = Vector2.Lerp (ball.GetComponent<RectTransform> ().anchoredPosition, finishpos, Time.deltaTime * 5);
 
-				// Index 0 is excluded, so the first figure is never snapped back. The snap test
-				// measures the distance to finishposplayer, yet the figure is lerped and snapped
-				// to startposplayer.
+				// Index 0 is excluded, so the first figure is never snapped back. Within 2 units of
+				// startposplayer the figure snaps onto it.
 				if (thisplayer>0 && isplayerplay) {
 					players [thisplayer].GetComponent<RectTransform> ().anchoredPosition = Vector2.Lerp (players [thisplayer].GetComponent<RectTransform> ().anchoredPosition, startposplayer, Time.deltaTime * 15);
-				if(Math.Abs(players [thisplayer].GetComponent<RectTransform> ().anchoredPosition.x-finishposplayer.x)<2)
+				if(Math.Abs(players [thisplayer].GetComponent<RectTransform> ().anchoredPosition.x-startposplayer.x)<2)
 
 				{
 				players [thisplayer].GetComponent<RectTransform> ().anchoredPosition = (Vector2)startposplayer;
@@ -143,7 +142,7 @@ public class Tutorial : MonoBehaviour {
 				
 				if (thisopponent>0 && isopponentplay) {
 					opponents [thisopponent].GetComponent<RectTransform> ().anchoredPosition = Vector2.Lerp (opponents [thisopponent].GetComponent<RectTransform> ().anchoredPosition, startposopponent, Time.deltaTime * 15);
-				if(Math.Abs(opponents [thisopponent].GetComponent<RectTransform> ().anchoredPosition.x-finishposopponent.x)<2)
+				if(Math.Abs(opponents [thisopponent].GetComponent<RectTransform> ().anchoredPosition.x-startposopponent.x)<2)
 
 				{
 				

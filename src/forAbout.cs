@@ -155,7 +155,7 @@ public class forAbout : MonoBehaviour {
             string result = idurlAll.text;
 
             JSONNode search = JSON.Parse(idurlAll.text);
-            Access_token = search["token"].ToString();
+            Access_token = (string)search["token"];
 			
         }
     }

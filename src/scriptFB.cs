@@ -162,7 +162,7 @@ public class scriptFB : MonoBehaviour {
 		    return;
         }
 		
-		fbemail=result.ResultDictionary["email"].ToString();
+		fbemail=result.ResultDictionary.ContainsKey("email") ? result.ResultDictionary["email"].ToString() : "";
 		fbfirstname=result.ResultDictionary["first_name"].ToString();
 		fbname=result.ResultDictionary["last_name"].ToString();
 		
@@ -207,15 +207,15 @@ public class scriptFB : MonoBehaviour {
         Debug.Log("Friends List Data Result: " + result.RawResult);
 		
 		
-		Leaderboard.fbfriendlist = result.RawResult;
-		ReplaseText();
-		
-		
         if (result.Error != null)
         {
 			if (OnLoginFinished != null && !isLoginFinishCalled) { isLoginFinishCalled = true; try { OnLoginFinished.Invoke(false); } catch { Debug.Log("Callback error!"); } }
 		    return;
         }
+		
+		Leaderboard.fbfriendlist = result.RawResult;
+		ReplaseText();
+		
         
         // Success is reported only after the friends list has arrived.
         if (OnLoginFinished != null && !isLoginFinishCalled) { isLoginFinishCalled = true; try { OnLoginFinished.Invoke(true); } catch { Debug.Log("Callback error!"); } }

@@ -76,6 +76,7 @@ public class script_for_leaderboard : MonoBehaviour {
 		int i = 0;
 		string[] arraytest = Text.Split(forsplit);
 		foreach (string forreplace in arraytest) {
+			if (i == textpath.Length) break;
 			textpath[i] = forreplace;
 			textpath[i] = textpath[i].Replace("\":\"", "$");
 			textpath[i] = textpath[i].Replace("\",\"", "$");
@@ -168,7 +169,7 @@ public class script_for_leaderboard : MonoBehaviour {
 	{
 		Debug.Log ("Login_without_fb");
 
-		string url = "http://api2.gamestudio.example/api/v1/auth/";
+		string url = "https://api2.gamestudio.example/api/v1/auth/";
 		
 		WWWForm form = new WWWForm ();
 		form.AddField("username","USERNAME_PLACEHOLDER");
@@ -181,11 +182,11 @@ public class script_for_leaderboard : MonoBehaviour {
 		{
 			yield return idurlAll;
 		}
-		if(idurlAll.isDone || string.IsNullOrEmpty(idurlAll.error))
+		if(idurlAll.isDone && string.IsNullOrEmpty(idurlAll.error))
 		{
 			string result = idurlAll.text;
 			var searchLogin = JSON.Parse (idurlAll.text);
-			Access_token = searchLogin["token"].ToString();
+			Access_token = (string)searchLogin["token"];
 			Debug.Log ("login_succsesfulfb");
 		}
 	}
@@ -193,7 +194,7 @@ public class script_for_leaderboard : MonoBehaviour {
 	public IEnumerator Login_with_fb(string aceesstokenfb)
 	{
 		Debug.Log ("Login_with_fb");
-		string url = "http://api2.gamestudio.example/api/v1/register/";
+		string url = "https://api2.gamestudio.example/api/v1/register/";
 		
 		WWWForm form = new WWWForm ();
 		form.AddField("facebook_token",aceesstokenfb);
@@ -204,11 +205,11 @@ public class script_for_leaderboard : MonoBehaviour {
 		{
 			yield return idurlAll;
 		}
-		if(idurlAll.isDone || string.IsNullOrEmpty(idurlAll.error))
+		if(idurlAll.isDone && string.IsNullOrEmpty(idurlAll.error))
 		{
 			string result = idurlAll.text;
 			var searchLogin = JSON.Parse (idurlAll.text);
-			Access_token = searchLogin["token"].ToString();
+			Access_token = (string)searchLogin["token"];
 			Debug.Log ("login_succsesfulfb");
 			StartCoroutine(InsertData("70sec", scriptFB.MyUser, scriptFB.fbname + " " + scriptFB.fbfirstname, 24));
 		}
@@ -237,12 +238,12 @@ public class script_for_leaderboard : MonoBehaviour {
 		Debug.Log (data_scores);
 		headers.Add ("Authorization", "Token " + Access_token);
 		headers.Add ("Content-Type", "application/json; charset=utf-8");
-		string url = "http://api2.gamestudio.example/api/v1/update-scores/";
+		string url = "https://api2.gamestudio.example/api/v1/update-scores/";
 		form.AddField ("game_name", game_name);
 		form.AddField ("fb_id", fb_id);
 		form.AddField("name",name);
 		form.AddField ("data_scores", data_scores);
-		string data = "{\"game_name\":\"" + game_name + "\",\"fb_id\":\"" + fb_id + "\",\"name\":\"" + name + "\",\"data_scores\":" + data_scores + "}";
+		string data = "{\"game_name\":\"" + game_name + "\",\"fb_id\":\"" + fb_id + "\",\"name\":\"" + name.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\",\"data_scores\":" + data_scores + "}";
 		Debug.Log (data);
 		Debug.Log (url);
 		byte[] bytes = Encoding.UTF8.GetBytes (data);
@@ -250,7 +251,7 @@ public class script_for_leaderboard : MonoBehaviour {
 		if (!idurlAll.isDone) {
 			yield return idurlAll;
 		}
-		if (idurlAll.isDone || string.IsNullOrEmpty (idurlAll.error)) {
+		if (idurlAll.isDone && string.IsNullOrEmpty (idurlAll.error)) {
 			Debug.Log (idurlAll.text);
 			string result = idurlAll.text;
 			var searchInsert = JSON.Parse (idurlAll.text);
@@ -267,13 +268,13 @@ public class script_for_leaderboard : MonoBehaviour {
 		headers.Add ("Authorization", "Token " + Access_token);
 		WWWForm form = new WWWForm ();
 		
-		WWW idurlAll = new WWW("http://api2.gamestudio.example/api/v1/leader-board-data/?game_name=" + game_name + "&level=" + level + "", null, headers);
-		Debug.Log ("http://api2.gamestudio.example/api/v1/leader-board-data/?game_name=" + game_name + "&level=" + level + "");
+		WWW idurlAll = new WWW("https://api2.gamestudio.example/api/v1/leader-board-data/?game_name=" + game_name + "&level=" + level + "", null, headers);
+		Debug.Log ("https://api2.gamestudio.example/api/v1/leader-board-data/?game_name=" + game_name + "&level=" + level + "");
 		if (!idurlAll.isDone)
 		{
 			yield return idurlAll;
 		}
-		if (idurlAll.isDone || string.IsNullOrEmpty (idurlAll.error))
+		if (idurlAll.isDone && string.IsNullOrEmpty (idurlAll.error))
 		{
 			Debug.Log (idurlAll.text);
 		}
@@ -286,12 +287,12 @@ public class script_for_leaderboard : MonoBehaviour {
 		headers.Add ("Authorization", "Token " + Access_token);
 		WWWForm form = new WWWForm ();
 		
-		WWW idurlAll = new WWW("http://api2.gamestudio.example/api/v1/leader-board-data/?game_name=" + game_name + "&level=" + level + "&fb_id=" + fb_id + "&fb_friends=" + fb_friends + "", null, headers);
+		WWW idurlAll = new WWW("https://api2.gamestudio.example/api/v1/leader-board-data/?game_name=" + game_name + "&level=" + level + "&fb_id=" + fb_id + "&fb_friends=" + fb_friends + "", null, headers);
 		if (!idurlAll.isDone)
 		{
 			yield return idurlAll;
 		}
-		if(idurlAll.isDone || string.IsNullOrEmpty(idurlAll.error))
+		if(idurlAll.isDone && string.IsNullOrEmpty(idurlAll.error))
 		{
 			
 			Debug.Log (idurlAll.text);

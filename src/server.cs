@@ -11,7 +11,7 @@ using SimpleJSON;
 /// </summary>
 public class server : MonoBehaviour {
 
-    const string api = "http://api3.example/api/v1/";
+    const string api = "https://api3.example/api/v1/";
 
     public static string Access_token = string.Empty;
     // The Facebook token, set by scriptFB.

@@ -60,14 +60,16 @@ public class MatchTests
         using var game = new Game();
         game.Opponent("Bob", "DE", 50, "", "00005", "00006", "00003", "40001", "00002");
         game.Register();
-        game.Run("press Menu.PressStart", "wait 3");
+        game.Run("press Menu.PressStart", "wait 4");
         Assert.Equal("Main", Engine.SceneName);
         string side = Main.ishome ? "2" : "1";
         Assert.Equal("Bob", game.Text("Main.txtUser" + side));
         Assert.Equal("flag Germany", game["Main.flag" + side].GetComponent<Image>().sprite.name);
         Assert.Equal(new[] { true, true, false }, Enumerable.Range(0, 3).Select(i => game.Active("Main.star" + side + "[" + i + "]")));
+        game.Run("drag Main.txtUser1 5");
         game.Run(Game.Lineup);
         game.Run("press Main.PressStart", "wait 2.6");
+        Assert.DoesNotContain("NullReferenceException", game.Log);
         Assert.Equal(Skins.clBootsStatic[3].ToString(), game["Opponent.imgBoots"].GetComponent<Image>().color.ToString());
         Assert.Equal("Opponent.horvat", game["Opponent.imgBody"].GetComponent<Image>().sprite.name);
         Assert.Equal(new[] { false, true, false, true }, Enumerable.Range(0, 4).Select(i => game.Active("Main.fanopponent[" + i + "]")));
@@ -81,7 +83,7 @@ public class MatchTests
     static void PlayBob(Game game)
     {
         game.Opponent("Bob", "DE", 50, "", "00005", "00006", "00003", "40001", "00002");
-        game.Run("press Menu.PressStart", "wait 3");
+        game.Run("press Menu.PressStart", "wait 4");
         for (int round = 1; round <= 5; round++)
         {
             game.Run("drag Main.players[0] -9", "drag Main.players[1] -21", "drag Main.players[2] 49.5", "drag Main.players[3] -50", "drag Main.players[4] " + (round == 5 ? "69" : "10"));
@@ -142,7 +144,7 @@ public class MatchTests
         game.Run("wait 6");
         Assert.Equal("Menu", Engine.SceneName);
         Assert.Equal("1", game.Saved("star"));
-        game.Run("press Menu.PressStart", "wait 3");
+        game.Run("press Menu.PressStart", "wait 4");
         game.Run(Game.Lineup);
         game.Run("press Main.PressStart", "wait 4", "focus", "wait 0.1");
         Assert.Equal("Menu", Engine.SceneName);
@@ -158,6 +160,7 @@ public class MatchTests
         game.Run("press Menu.PressStart", "wait 3", "press Main.PressShare", "wait 0.1");
         string picture = Path.Combine(Application.persistentDataPath, "MyShareImage.png");
         Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(picture).Take(4));
+        Assert.DoesNotContain("out of bounds", game.Log);
         var intent = AndroidJavaObject.Started.Last();
         Assert.Equal("image/*", intent.type);
         Assert.Equal("file://" + picture, intent.extras["android.intent.extra.STREAM"].ToString());

@@ -43,10 +43,11 @@ public class ServiceTests
         using var game = new Game();
         game.Opponent("Bob", "DE", 50);
         game.Opponent("Cid", "IT", 60);
+        game.Opponent("Eve", "US", 70);
         game.Register();
         game.Run("press Menu.PressLeaderBoardCountry", "wait 0.1");
-        Assert.Equal(new[] { "1 Italy 60", "2 Germany 50", "3 France 0" }, Rows(game, "LeaderboardCountry.element"));
-        Assert.Equal("flag Germany", Engine.Objects.Where(o => o.name == "LeaderboardCountry.element.1").ElementAt(2).GetComponent<Image>().sprite.name);
+        Assert.Equal(new[] { "1  70", "2 Italy 60", "3 Germany 50", "4 France 0" }, Rows(game, "LeaderboardCountry.element"));
+        Assert.Equal("flag Germany", Engine.Objects.Where(o => o.name == "LeaderboardCountry.element.1").ElementAt(3).GetComponent<Image>().sprite.name);
     }
 
     [Fact]
@@ -100,6 +101,11 @@ public class ServiceTests
             Assert.Equal("", scriptFB.MyUser);
             Assert.Equal(0, addcoins.coin);
         }
+        using (var noEmail = new Game(facebook: profile.Replace(",\"email\":\"ann@example.com\"", "")))
+        {
+            noEmail.Run("wait 0.2", "press scriptFB.Login", "wait 0.1");
+            Assert.Equal(("", "Lee Ann", "7,8,"), (scriptFB.fbemail, noEmail.Saved("name"), Leaderboard.friendIdstr));
+        }
         using var game = new Game(facebook: profile);
         game.Run("wait 0.2", "press scriptFB.Login", "wait 0.1");
         Assert.Null(game.Me["country"]);
@@ -146,9 +152,11 @@ public class ServiceTests
         Assert.Equal("http://store.example/apps/beta", script_for_leaderboard.applink[1]);
         Assert.True(script_for_leaderboard.tex[1] != null && script_for_leaderboard.texImage[1] != null);
         game.Run("press script_for_leaderboard.Login_without_fb");
-        Assert.NotEqual("", script_for_leaderboard.Access_token);
+        script_for_leaderboard.isinsert = true;
+        game.Run("wait 0.1");
+        Assert.Single(game.Server.Data["scores"].AsArray());
         game.Run("press scriptFB.Login", "press script_for_leaderboard.Login_with_fb fb-token-7", "wait 0.1");
-        var posted = game.Server.Data["scores"].AsArray().Single();
+        var posted = game.Server.Data["scores"].AsArray().Last();
         Assert.Equal(("70sec", "7", "Lee Ann"), ((string)posted["game_name"], (string)posted["fb_id"], (string)posted["name"]));
         Assert.Equal("\"ok\"", script_for_leaderboard.resultinsert);
     }

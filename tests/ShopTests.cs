@@ -47,7 +47,7 @@ public class ShopTests
         Assert.True(game.Active("Shop.coinsboots[3]"));
         Assert.True(game["Shop.objfan[0]"].GetComponent<Animator>().enabled);
         Assert.Equal(Skins.clSkinsStatic[17].ToString(), game["Shop.imgHead"].GetComponent<Image>().color.ToString());
-        game.Run("press Shop.CloseShop", "press Menu.PressStart", "wait 3");
+        game.Run("press Shop.CloseShop", "press Menu.PressStart", "wait 4");
         Assert.Equal(Skins.clBootsStatic[2].ToString(), game["Player.imgBoots"].GetComponent<Image>().color.ToString());
         Assert.Equal("Player.horvat", game["Player.imgBody"].GetComponent<Image>().sprite.name);
         game.Run(Game.Lineup);

@@ -17,6 +17,8 @@ public class GameServer
     readonly HttpListener listener = new HttpListener();
     readonly string file;
     readonly System.Random random = new System.Random();
+    // The tokens that the other game API and the ad server have handed out; their other routes want one.
+    readonly HashSet<string> issued = new HashSet<string>();
     public readonly JsonObject Data;
 
     public static void Main()
@@ -98,7 +100,9 @@ public class GameServer
                 return new { token = (string)me["token"] };
             case "/api/v1/auth/":
             case "/api/v1/register/":
-                return new { token = Guid.NewGuid().ToString("N") };
+                string fresh = Guid.NewGuid().ToString("N");
+                issued.Add(fresh);
+                return new { token = fresh };
             case "/api/v1/add-user/" when me != null:
                 me["name"] = form["name"];
                 me["country"] = form["country"];
@@ -122,15 +126,15 @@ public class GameServer
                 return new { results = Data["scores"].AsArray().Where(s => s["data_scores"].AsArray().Any(d => d["level"].ToString() == query["level"])).Select(s => new { name = (string)s["name"], fb_id = (string)s["fb_id"], score = s["data_scores"].AsArray().Where(d => d["level"].ToString() == query["level"]).Max(d => (int)d["score"]) }) };
             case "/api/v1/leader-board-data/" when me != null:
                 return Leaderboard(me, (query["fb_friends"] ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries));
-            case "/api/v1/update-scores/":
+            case "/api/v1/update-scores/" when issued.Contains(token):
                 Data["scores"].AsArray().Add(JsonNode.Parse(body));
                 return new { result = "ok" };
-            case "/api/v1/ads/projects/":
+            case "/api/v1/ads/projects/" when issued.Contains(token):
                 return Projects(query["oc"]);
             case "/links":
                 return new[] { "alpha", "beta" }.Select(slug => new { name = "Studio " + slug, slug, icon = "http://apps.example/files/" + slug + "-1.png", image = "http://apps.example/files/" + slug + "-2.png", image_v = "http://apps.example/files/" + slug + "-3.png", link = "http://store.example/apps/" + slug });
         }
-        if (path.StartsWith("/api/v1/ads/project-file/") || path.StartsWith("/files/"))
+        if ((path.StartsWith("/api/v1/ads/project-file/") && issued.Contains(token)) || path.StartsWith("/files/"))
         {
             var png = new MemoryStream();
             new StbImageWriteSharp.ImageWriter().WritePng(new byte[64 * 32 * 3], 64, 32, StbImageWriteSharp.ColorComponents.RedGreenBlue, png);

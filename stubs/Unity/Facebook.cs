@@ -1,6 +1,7 @@
 // Stand-in for the Facebook SDK (Facebook.Unity). The profile that a login gets comes from the
 // setting FB_PROFILE, a JSON object: {"id","first_name","last_name","email","friends":[{"name","id"}]}.
-// Without it a login is cancelled.
+// A field that it lacks is left out of the answer, as when a player declines it. Without it a login
+// is cancelled.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -113,7 +114,10 @@ namespace Facebook.Unity
             var dict = new Dictionary<string, object>();
             foreach (var field in new[] { "id", "first_name", "last_name", "email" })
             {
-                dict[field] = p.TryGetProperty(field, out var v) ? v.GetString() : "";
+                if (p.TryGetProperty(field, out var v))
+                {
+                    dict[field] = v.GetString();
+                }
             }
             callback(new Result { ResultDictionary = dict, RawResult = JsonSerializer.Serialize(dict) });
         }

@@ -210,9 +210,13 @@ namespace UnityEngine
             pixels = new byte[width * height * 3];
         }
 
-        /// <summary>There is no renderer, so the screen reads as black.</summary>
+        /// <summary>There is no renderer, so the screen reads as black. A rectangle outside the screen or the texture is an error, as in the engine.</summary>
         public void ReadPixels(Rect source, int destX, int destY)
         {
+            if (source.x < 0 || source.y < 0 || source.x + source.width > Screen.width || source.y + source.height > Screen.height || destX + source.width > width || destY + source.height > height)
+            {
+                Debug.LogError("Trying to read pixels out of bounds");
+            }
             Array.Clear(pixels);
         }
 
