@@ -94,189 +94,189 @@ public class Leaderboard : MonoBehaviour
 
     public void PressClose()
     {
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 
     private void Generate()
     {
         for (int i = 0; i < countworld; i++)
         {
-            RectTransform rectTransform = UnityEngine.Object.Instantiate<RectTransform>(elementworld);
-            rectTransform.SetParent(panelworld);
-            rectTransform.localScale = new Vector3(1f, 1f, 1f);
-            rectTransform.gameObject.SetActive(true);
-            int num = 0;
-            foreach (RectTransform rectTransform2 in rectTransform.GetComponentsInChildren<RectTransform>())
+            RectTransform row = UnityEngine.Object.Instantiate<RectTransform>(elementworld);
+            row.SetParent(panelworld);
+            row.localScale = new Vector3(1f, 1f, 1f);
+            row.gameObject.SetActive(true);
+            int index = 0;
+            foreach (RectTransform child in row.GetComponentsInChildren<RectTransform>())
             {
                 if (world_id[i] == scriptFB.MyUser)
                 {
                     isfindworld = true;
-                    if (num == 0)
+                    if (index == 0)
                     {
-                        rectTransform2.GetComponent<Image>().color = new Color(0.67058825f, 0.8666667f, 0.050980393f, 1f);
+                        child.GetComponent<Image>().color = new Color(0.67058825f, 0.8666667f, 0.050980393f, 1f);
                     }
                 }
-                if (num == 1)
+                if (index == 1)
                 {
-                    rectTransform2.GetComponent<Text>().text = world_num[i].ToString();
+                    child.GetComponent<Text>().text = world_num[i].ToString();
                 }
-                if (num == 2)
+                if (index == 2)
                 {
-                    rectTransform2.GetComponent<Text>().text = world_name[i].ToString();
+                    child.GetComponent<Text>().text = world_name[i].ToString();
                 }
-                if (num == 3)
+                if (index == 3)
                 {
-                    rectTransform2.GetComponent<Text>().text = world_score[i].ToString();
+                    child.GetComponent<Text>().text = world_score[i].ToString();
                 }
-                num++;
+                index++;
             }
         }
         if (!isfindworld && scriptFB.MyUser != string.Empty && myscore != 0)
         {
-            RectTransform rectTransform3 = UnityEngine.Object.Instantiate<RectTransform>(elementworld);
-            rectTransform3.SetParent(panelworld);
-            rectTransform3.localScale = new Vector3(1f, 1f, 1f);
-            rectTransform3.gameObject.SetActive(true);
-            int num2 = 0;
-            foreach (RectTransform rectTransform4 in rectTransform3.GetComponentsInChildren<RectTransform>())
+            RectTransform row = UnityEngine.Object.Instantiate<RectTransform>(elementworld);
+            row.SetParent(panelworld);
+            row.localScale = new Vector3(1f, 1f, 1f);
+            row.gameObject.SetActive(true);
+            int index = 0;
+            foreach (RectTransform child in row.GetComponentsInChildren<RectTransform>())
             {
-                if (num2 == 0)
+                if (index == 0)
                 {
-                    rectTransform4.GetComponent<Image>().color = new Color(0.67058825f, 0.8666667f, 0.050980393f, 1f);
+                    child.GetComponent<Image>().color = new Color(0.67058825f, 0.8666667f, 0.050980393f, 1f);
                 }
-                if (num2 == 1)
+                if (index == 1)
                 {
-                    rectTransform4.GetComponent<Text>().text = mypos[0].ToString();
+                    child.GetComponent<Text>().text = mypos[0].ToString();
                 }
-                if (num2 == 2)
+                if (index == 2)
                 {
-                    rectTransform4.GetComponent<Text>().text = Menu.Name;
+                    child.GetComponent<Text>().text = Menu.Name;
                 }
-                if (num2 == 3)
+                if (index == 3)
                 {
-                    rectTransform4.GetComponent<Text>().text = myscore.ToString();
+                    child.GetComponent<Text>().text = myscore.ToString();
                 }
-                num2++;
+                index++;
             }
         }
         for (int i = 0; i < countlocal; i++)
         {
-            RectTransform rectTransform5 = UnityEngine.Object.Instantiate<RectTransform>(elementlocal);
-            rectTransform5.SetParent(panellocal);
-            rectTransform5.localScale = new Vector3(1f, 1f, 1f);
-            rectTransform5.gameObject.SetActive(true);
-            int num3 = 0;
-            foreach (RectTransform rectTransform6 in rectTransform5.GetComponentsInChildren<RectTransform>())
+            RectTransform row = UnityEngine.Object.Instantiate<RectTransform>(elementlocal);
+            row.SetParent(panellocal);
+            row.localScale = new Vector3(1f, 1f, 1f);
+            row.gameObject.SetActive(true);
+            int index = 0;
+            foreach (RectTransform child in row.GetComponentsInChildren<RectTransform>())
             {
                 if (local_id[i] == scriptFB.MyUser)
                 {
                     isfindlocal = true;
-                    if (num3 == 0)
+                    if (index == 0)
                     {
-                        rectTransform6.GetComponent<Image>().color = new Color(0.67058825f, 0.8666667f, 0.050980393f, 1f);
+                        child.GetComponent<Image>().color = new Color(0.67058825f, 0.8666667f, 0.050980393f, 1f);
                     }
                 }
-                if (num3 == 1)
+                if (index == 1)
                 {
-                    rectTransform6.GetComponent<Text>().text = local_num[i].ToString();
+                    child.GetComponent<Text>().text = local_num[i].ToString();
                 }
-                if (num3 == 2)
+                if (index == 2)
                 {
-                    rectTransform6.GetComponent<Text>().text = local_name[i].ToString();
+                    child.GetComponent<Text>().text = local_name[i].ToString();
                 }
-                if (num3 == 3)
+                if (index == 3)
                 {
-                    rectTransform6.GetComponent<Text>().text = local_score[i].ToString();
+                    child.GetComponent<Text>().text = local_score[i].ToString();
                 }
-                num3++;
+                index++;
             }
         }
         if (!isfindlocal && scriptFB.MyUser != string.Empty && myscore != 0)
         {
-            RectTransform rectTransform7 = UnityEngine.Object.Instantiate<RectTransform>(elementlocal);
-            rectTransform7.SetParent(panellocal);
-            rectTransform7.localScale = new Vector3(1f, 1f, 1f);
-            rectTransform7.gameObject.SetActive(true);
-            int num4 = 0;
-            foreach (RectTransform rectTransform8 in rectTransform7.GetComponentsInChildren<RectTransform>())
+            RectTransform row = UnityEngine.Object.Instantiate<RectTransform>(elementlocal);
+            row.SetParent(panellocal);
+            row.localScale = new Vector3(1f, 1f, 1f);
+            row.gameObject.SetActive(true);
+            int index = 0;
+            foreach (RectTransform child in row.GetComponentsInChildren<RectTransform>())
             {
-                if (num4 == 0)
+                if (index == 0)
                 {
-                    rectTransform8.GetComponent<Image>().color = new Color(0.67058825f, 0.8666667f, 0.050980393f, 1f);
+                    child.GetComponent<Image>().color = new Color(0.67058825f, 0.8666667f, 0.050980393f, 1f);
                 }
-                if (num4 == 1)
+                if (index == 1)
                 {
-                    rectTransform8.GetComponent<Text>().text = mypos[1].ToString();
+                    child.GetComponent<Text>().text = mypos[1].ToString();
                 }
-                if (num4 == 2)
+                if (index == 2)
                 {
-                    rectTransform8.GetComponent<Text>().text = Menu.Name;
+                    child.GetComponent<Text>().text = Menu.Name;
                 }
-                if (num4 == 3)
+                if (index == 3)
                 {
-                    rectTransform8.GetComponent<Text>().text = myscore.ToString();
+                    child.GetComponent<Text>().text = myscore.ToString();
                 }
-                num4++;
+                index++;
             }
         }
         for (int i = 0; i < countfriends; i++)
         {
-            RectTransform rectTransform9 = UnityEngine.Object.Instantiate<RectTransform>(elementfriends);
-            rectTransform9.SetParent(panelfriends);
-            rectTransform9.localScale = new Vector3(1f, 1f, 1f);
-            rectTransform9.gameObject.SetActive(true);
-            int num5 = 0;
-            foreach (RectTransform rectTransform10 in rectTransform9.GetComponentsInChildren<RectTransform>())
+            RectTransform row = UnityEngine.Object.Instantiate<RectTransform>(elementfriends);
+            row.SetParent(panelfriends);
+            row.localScale = new Vector3(1f, 1f, 1f);
+            row.gameObject.SetActive(true);
+            int index = 0;
+            foreach (RectTransform child in row.GetComponentsInChildren<RectTransform>())
             {
                 if (friends_id[i] == scriptFB.MyUser)
                 {
                     isfindfriends = true;
-                    if (num5 == 0)
+                    if (index == 0)
                     {
-                        rectTransform10.GetComponent<Image>().color = new Color(0.67058825f, 0.8666667f, 0.050980393f, 1f);
+                        child.GetComponent<Image>().color = new Color(0.67058825f, 0.8666667f, 0.050980393f, 1f);
                     }
                 }
-                if (num5 == 1)
+                if (index == 1)
                 {
-                    rectTransform10.GetComponent<Text>().text = friends_num[i].ToString();
+                    child.GetComponent<Text>().text = friends_num[i].ToString();
                 }
-                if (num5 == 2)
+                if (index == 2)
                 {
-                    rectTransform10.GetComponent<Text>().text = friends_name[i].ToString();
+                    child.GetComponent<Text>().text = friends_name[i].ToString();
                 }
-                if (num5 == 3)
+                if (index == 3)
                 {
-                    rectTransform10.GetComponent<Text>().text = friends_score[i].ToString();
+                    child.GetComponent<Text>().text = friends_score[i].ToString();
                 }
-                num5++;
+                index++;
             }
         }
         if (!isfindfriends && scriptFB.MyUser != string.Empty && countfriends != 0 && myscore != 0)
         {
-            RectTransform rectTransform11 = UnityEngine.Object.Instantiate<RectTransform>(elementfriends);
-            rectTransform11.SetParent(panelfriends);
-            rectTransform11.localScale = new Vector3(1f, 1f, 1f);
-            rectTransform11.gameObject.SetActive(true);
-            int num6 = 0;
-            foreach (RectTransform rectTransform12 in rectTransform11.GetComponentsInChildren<RectTransform>())
+            RectTransform row = UnityEngine.Object.Instantiate<RectTransform>(elementfriends);
+            row.SetParent(panelfriends);
+            row.localScale = new Vector3(1f, 1f, 1f);
+            row.gameObject.SetActive(true);
+            int index = 0;
+            foreach (RectTransform child in row.GetComponentsInChildren<RectTransform>())
             {
-                if (num6 == 0)
+                if (index == 0)
                 {
-                    rectTransform12.GetComponent<Image>().color = new Color(0.67058825f, 0.8666667f, 0.050980393f, 1f);
+                    child.GetComponent<Image>().color = new Color(0.67058825f, 0.8666667f, 0.050980393f, 1f);
                 }
-                if (num6 == 1)
+                if (index == 1)
                 {
-                    rectTransform12.GetComponent<Text>().text = mypos[2].ToString();
+                    child.GetComponent<Text>().text = mypos[2].ToString();
                 }
-                if (num6 == 2)
+                if (index == 2)
                 {
-                    rectTransform12.GetComponent<Text>().text = Menu.Name;
+                    child.GetComponent<Text>().text = Menu.Name;
                 }
-                if (num6 == 3)
+                if (index == 3)
                 {
-                    rectTransform12.GetComponent<Text>().text = myscore.ToString();
+                    child.GetComponent<Text>().text = myscore.ToString();
                 }
-                num6++;
+                index++;
             }
         }
     }
@@ -285,10 +285,9 @@ public class Leaderboard : MonoBehaviour
     {
         UnityEngine.Debug.Log("LoadLeaderboard");
         Dictionary<string, string> headers = new Dictionary<string, string>();
-        WWWForm form = new WWWForm();
         headers.Add("Authorization", "Token " + server.Access_token);
         headers.Add("Content-Type", "application/json; charset=utf-8");
-        string url = "https://api3.example/api/v1/leader-board-data/?game_name=football&fb_friends=" + friendIdstr + string.Empty;
+        string url = "https://api3.example/api/v1/leader-board-data/?game_name=football&fb_friends=" + friendIdstr;
         WWW idurlAll = new WWW(url, null, headers);
         if (!idurlAll.isDone)
         {
@@ -303,40 +302,28 @@ public class Leaderboard : MonoBehaviour
             mypos[2] = n["my_pos_friends"].AsInt;
             myscore = n["score"].AsInt;
             countworld = Mathf.Min(n["world"].Count, world_num.Length, world_name.Length, world_score.Length, world_id.Length);
+            for (int i = 0; i < countworld; i++)
             {
-                int i = 0;
-                while (i < countworld)
-                {
-                    world_num[i] = i + 1;
-                    world_name[i] = n["world"][i]["name"];
-                    world_score[i] = n["world"][i]["score"].AsInt;
-                    world_id[i] = n["world"][i]["fb_id"];
-                    i++;
-                }
+                world_num[i] = i + 1;
+                world_name[i] = n["world"][i]["name"];
+                world_score[i] = n["world"][i]["score"].AsInt;
+                world_id[i] = n["world"][i]["fb_id"];
             }
             countlocal = Mathf.Min(n["local"].Count, local_num.Length, local_name.Length, local_score.Length, local_id.Length);
+            for (int i = 0; i < countlocal; i++)
             {
-                int i = 0;
-                while (i < countlocal)
-                {
-                    local_num[i] = i + 1;
-                    local_name[i] = n["local"][i]["name"];
-                    local_score[i] = n["local"][i]["score"].AsInt;
-                    local_id[i] = n["local"][i]["fb_id"];
-                    i++;
-                }
+                local_num[i] = i + 1;
+                local_name[i] = n["local"][i]["name"];
+                local_score[i] = n["local"][i]["score"].AsInt;
+                local_id[i] = n["local"][i]["fb_id"];
             }
             countfriends = Mathf.Min(n["friends"].Count, friends_num.Length, friends_name.Length, friends_score.Length, friends_id.Length);
+            for (int i = 0; i < countfriends; i++)
             {
-                int i = 0;
-                while (i < countfriends)
-                {
-                    friends_num[i] = i + 1;
-                    friends_name[i] = n["friends"][i]["name"];
-                    friends_score[i] = n["friends"][i]["score"].AsInt;
-                    friends_id[i] = n["friends"][i]["fb_id"];
-                    i++;
-                }
+                friends_num[i] = i + 1;
+                friends_name[i] = n["friends"][i]["name"];
+                friends_score[i] = n["friends"][i]["score"].AsInt;
+                friends_id[i] = n["friends"][i]["fb_id"];
             }
             Generate();
         }

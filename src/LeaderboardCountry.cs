@@ -30,37 +30,37 @@ public class LeaderboardCountry : MonoBehaviour
 
     public void PressClose()
     {
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 
     private void Generate()
     {
         for (int i = 0; i < count; i++)
         {
-            RectTransform rectTransform = UnityEngine.Object.Instantiate<RectTransform>(element);
-            rectTransform.SetParent(panel);
-            rectTransform.localScale = new Vector3(1f, 1f, 1f);
-            rectTransform.gameObject.SetActive(true);
-            int num = 0;
-            foreach (RectTransform rectTransform2 in rectTransform.GetComponentsInChildren<RectTransform>())
+            RectTransform row = UnityEngine.Object.Instantiate<RectTransform>(element);
+            row.SetParent(panel);
+            row.localScale = new Vector3(1f, 1f, 1f);
+            row.gameObject.SetActive(true);
+            int index = 0;
+            foreach (RectTransform child in row.GetComponentsInChildren<RectTransform>())
             {
-                if (num == 1)
+                if (index == 1)
                 {
-                    rectTransform2.GetComponent<Text>().text = country_num[i].ToString();
+                    child.GetComponent<Text>().text = country_num[i].ToString();
                 }
-                if (num == 2)
+                if (index == 2)
                 {
-                    rectTransform2.GetComponent<Image>().sprite = country_flag[i];
+                    child.GetComponent<Image>().sprite = country_flag[i];
                 }
-                if (num == 3)
+                if (index == 3)
                 {
-                    rectTransform2.GetComponent<Text>().text = country_name[i];
+                    child.GetComponent<Text>().text = country_name[i];
                 }
-                if (num == 4)
+                if (index == 4)
                 {
-                    rectTransform2.GetComponent<Text>().text = country_score[i].ToString();
+                    child.GetComponent<Text>().text = country_score[i].ToString();
                 }
-                num++;
+                index++;
             }
         }
     }
@@ -69,7 +69,6 @@ public class LeaderboardCountry : MonoBehaviour
     {
         UnityEngine.Debug.Log("LoadLeaderboard");
         Dictionary<string, string> headers = new Dictionary<string, string>();
-        WWWForm form = new WWWForm();
         headers.Add("Authorization", "Token " + server.Access_token);
         headers.Add("Content-Type", "application/json; charset=utf-8");
         string url = "https://api3.example/api/v1/leader-board-data/?game_name=football";
@@ -90,11 +89,11 @@ public class LeaderboardCountry : MonoBehaviour
                 country_num[i] = i + 1;
                 country_codename[i] = n["country"][i]["country"];
                 country_score[i] = n["country"][i]["score"].AsInt;
-                for (var j = 0; j < 24; j++)
+                for (var j = 0; j < server.countrycodestatic.Length; j++)
                 {
-                    string contryname = country_codename[i].ToString();
-                    contryname = contryname.Replace("\"", string.Empty);
-                    if (contryname == server.countrycodestatic[j])
+                    string code = country_codename[i].ToString();
+                    code = code.Replace("\"", string.Empty);
+                    if (code == server.countrycodestatic[j])
                     {
                         country_name[i] = CountryController.countryArraystatic[j];
                         country_flag[i] = CountryController.spFlegstatic[j];
