@@ -186,7 +186,7 @@ public class Menu : MonoBehaviour {
         {
             if (server.CountryName[0] != string.Empty && server.CountryName[0] != null)
             {
-                txtCountrytext[0].text = 1.ToString() + ".  " + server.CountryName[0] + ":  " + server.CountryScore[0];
+                txtCountrytext[0].text = "1.  " + server.CountryName[0] + ":  " + server.CountryScore[0];
                 imgCountryflag[0].gameObject.SetActive(true);
                 imgCountryflag[0].sprite = server.CoutryFlag[0];
                 isloadleader = true;
@@ -196,7 +196,7 @@ public class Menu : MonoBehaviour {
         {
             if (server.CountryName[1] != string.Empty && server.CountryName[1] != null)
             {
-                txtCountrytext[1].text = 2.ToString() + ".  " + server.CountryName[1] + ":  " + server.CountryScore[1];
+                txtCountrytext[1].text = "2.  " + server.CountryName[1] + ":  " + server.CountryScore[1];
                 imgCountryflag[1].gameObject.SetActive(true);
                 imgCountryflag[1].sprite = server.CoutryFlag[1];
                 isloadleader1 = true;
@@ -206,7 +206,7 @@ public class Menu : MonoBehaviour {
         {
             if (server.CountryName[2] != string.Empty && server.CountryName[2] != null)
             {
-                txtCountrytext[2].text = 3.ToString() + ".  " + server.CountryName[2] + ":  " + server.CountryScore[2];
+                txtCountrytext[2].text = "3.  " + server.CountryName[2] + ":  " + server.CountryScore[2];
                 imgCountryflag[2].gameObject.SetActive(true);
                 imgCountryflag[2].sprite = server.CoutryFlag[2];
                 isloadleader2 = true;

@@ -152,8 +152,6 @@ public class forAbout : MonoBehaviour {
         if (!idurlAll.isDone) { yield return idurlAll; }        
         if (idurlAll.isDone && string.IsNullOrEmpty(idurlAll.error))
         {
-            string result = idurlAll.text;
-
             JSONNode search = JSON.Parse(idurlAll.text);
             Access_token = (string)search["token"];
 			
@@ -169,9 +167,7 @@ public class forAbout : MonoBehaviour {
 		headers.Add("Authorization", "Token "+Access_token);
 		
 		  
-		WWWForm form = new WWWForm();
-                  
-		WWW idurlAll = new WWW("https://ads.adserver.example/api/v1/ads/projects/?game_name="+game_name+"&oc="+os+"",null, headers);
+		WWW idurlAll = new WWW("https://ads.adserver.example/api/v1/ads/projects/?game_name="+game_name+"&oc="+os,null, headers);
 
 		if (!idurlAll.isDone) { yield return idurlAll; }        
 		if (idurlAll.isDone && string.IsNullOrEmpty(idurlAll.error))
@@ -213,8 +209,8 @@ public class forAbout : MonoBehaviour {
 		
 		
                   
-		WWW idurlAll = new WWW("https://ads.adserver.example/api/v1/ads/projects/?game_name="+game_name+"&oc="+os+"",null, headers);
-		Debug.Log ("https://ads.adserver.example/api/v1/ads/projects/?game_name="+game_name+"&oc="+os+"");
+		WWW idurlAll = new WWW("https://ads.adserver.example/api/v1/ads/projects/?game_name="+game_name+"&oc="+os,null, headers);
+		Debug.Log ("https://ads.adserver.example/api/v1/ads/projects/?game_name="+game_name+"&oc="+os);
 
 		if (!idurlAll.isDone) { yield return idurlAll; }        
 		if (idurlAll.isDone && string.IsNullOrEmpty(idurlAll.error))
@@ -241,7 +237,7 @@ public class forAbout : MonoBehaviour {
 	//-----------------------------------------------
 	
 
-    IEnumerator LoadIcon(string id, int name)
+    IEnumerator LoadIcon(string id, int index)
     {
 		
 		var headers = new Dictionary<string, string>();				
@@ -261,12 +257,12 @@ public class forAbout : MonoBehaviour {
         // Assign texture
         if(www.isDone && string.IsNullOrEmpty(www.error))
 		{				
-			icon_tex[name] = www.texture;	
+			icon_tex[index] = www.texture;	
 			counticon++;
 		}
     }
 	
-	IEnumerator LoadBaner(string id, int name)
+	IEnumerator LoadBaner(string id, int index)
     {
 		
 		var headers = new Dictionary<string, string>();				
@@ -286,15 +282,15 @@ public class forAbout : MonoBehaviour {
         // Assign texture
         if(www.isDone && string.IsNullOrEmpty(www.error))
 		{				
-			baner_tex[name] = www.texture;	
+			baner_tex[index] = www.texture;	
 			countbaner++;
 			// tex ends up as whichever banner finished last, not necessarily the one with the
 			// highest index.
-			tex=baner_tex[name];
+			tex=baner_tex[index];
 		}
     }
 	
-	IEnumerator LoadBanerLine(string id, int name)
+	IEnumerator LoadBanerLine(string id, int index)
     {
 			Debug.Log ("LoadBanerLine");
 		var headers = new Dictionary<string, string>();				
@@ -314,7 +310,7 @@ public class forAbout : MonoBehaviour {
         // Assign texture
         if(www.isDone && string.IsNullOrEmpty(www.error))
 		{				
-			baner_texline[name] = www.texture;	
+			baner_texline[index] = www.texture;	
 			countbanerline++;
 		}
     }
@@ -344,7 +340,7 @@ public class forAbout : MonoBehaviour {
 			full_tex= www.texture;
 		}
     }
-	IEnumerator LoadCustom(string id,int name)
+	IEnumerator LoadCustom(string id,int index)
     {
 		
 		
@@ -366,10 +362,10 @@ public class forAbout : MonoBehaviour {
         if(www.isDone && string.IsNullOrEmpty(www.error))
 		{				
 		
-			custom_tex[name]= www.texture;
+			custom_tex[index]= www.texture;
 			countcustom++;
 			
-			tex=custom_tex[name];
+			tex=custom_tex[index];
 		}
     }
 	
@@ -382,10 +378,8 @@ public class forAbout : MonoBehaviour {
 		
 		
 		  
-		WWWForm form = new WWWForm();
-                  
-		WWW idurlAll = new WWW("https://ads.adserver.example/api/v1/ads/projects/?game_name="+game_name+"&oc="+os+"",null, headers);
-		Debug.Log ("https://ads.adserver.example/api/v1/ads/projects/?game_name="+game_name+"&oc="+os+"");
+		WWW idurlAll = new WWW("https://ads.adserver.example/api/v1/ads/projects/?game_name="+game_name+"&oc="+os,null, headers);
+		Debug.Log ("https://ads.adserver.example/api/v1/ads/projects/?game_name="+game_name+"&oc="+os);
 
 		if (!idurlAll.isDone) { yield return idurlAll; }        
 		if (idurlAll.isDone && string.IsNullOrEmpty(idurlAll.error))
@@ -424,9 +418,7 @@ public class forAbout : MonoBehaviour {
 		
 		
 		  
-		WWWForm form = new WWWForm();
-                  
-		WWW idurlAll = new WWW("https://ads.adserver.example/api/v1/ads/projects/?game_name="+game_name+"&oc="+os+"",null, headers);
+		WWW idurlAll = new WWW("https://ads.adserver.example/api/v1/ads/projects/?game_name="+game_name+"&oc="+os,null, headers);
 
 		if (!idurlAll.isDone) { yield return idurlAll; }        
 		if (idurlAll.isDone && string.IsNullOrEmpty(idurlAll.error))

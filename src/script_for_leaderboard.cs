@@ -184,7 +184,6 @@ public class script_for_leaderboard : MonoBehaviour {
 		}
 		if(idurlAll.isDone && string.IsNullOrEmpty(idurlAll.error))
 		{
-			string result = idurlAll.text;
 			var searchLogin = JSON.Parse (idurlAll.text);
 			Access_token = (string)searchLogin["token"];
 			Debug.Log ("login_succsesfulfb");
@@ -207,7 +206,6 @@ public class script_for_leaderboard : MonoBehaviour {
 		}
 		if(idurlAll.isDone && string.IsNullOrEmpty(idurlAll.error))
 		{
-			string result = idurlAll.text;
 			var searchLogin = JSON.Parse (idurlAll.text);
 			Access_token = (string)searchLogin["token"];
 			Debug.Log ("login_succsesfulfb");
@@ -253,7 +251,6 @@ public class script_for_leaderboard : MonoBehaviour {
 		}
 		if (idurlAll.isDone && string.IsNullOrEmpty (idurlAll.error)) {
 			Debug.Log (idurlAll.text);
-			string result = idurlAll.text;
 			var searchInsert = JSON.Parse (idurlAll.text);
 			resultinsert = searchInsert ["result"].ToString();
 		}
@@ -266,10 +263,8 @@ public class script_for_leaderboard : MonoBehaviour {
 		Debug.Log ("GetData_without_fb");
 		Dictionary<string, string> headers = new Dictionary<string, string> ();
 		headers.Add ("Authorization", "Token " + Access_token);
-		WWWForm form = new WWWForm ();
-		
-		WWW idurlAll = new WWW("https://api2.gamestudio.example/api/v1/leader-board-data/?game_name=" + game_name + "&level=" + level + "", null, headers);
-		Debug.Log ("https://api2.gamestudio.example/api/v1/leader-board-data/?game_name=" + game_name + "&level=" + level + "");
+		WWW idurlAll = new WWW("https://api2.gamestudio.example/api/v1/leader-board-data/?game_name=" + game_name + "&level=" + level, null, headers);
+		Debug.Log ("https://api2.gamestudio.example/api/v1/leader-board-data/?game_name=" + game_name + "&level=" + level);
 		if (!idurlAll.isDone)
 		{
 			yield return idurlAll;
@@ -285,9 +280,7 @@ public class script_for_leaderboard : MonoBehaviour {
 		Debug.Log ("GetData_with_fb");
 		Dictionary<string, string> headers = new Dictionary<string, string> ();
 		headers.Add ("Authorization", "Token " + Access_token);
-		WWWForm form = new WWWForm ();
-		
-		WWW idurlAll = new WWW("https://api2.gamestudio.example/api/v1/leader-board-data/?game_name=" + game_name + "&level=" + level + "&fb_id=" + fb_id + "&fb_friends=" + fb_friends + "", null, headers);
+		WWW idurlAll = new WWW("https://api2.gamestudio.example/api/v1/leader-board-data/?game_name=" + game_name + "&level=" + level + "&fb_id=" + fb_id + "&fb_friends=" + fb_friends, null, headers);
 		if (!idurlAll.isDone)
 		{
 			yield return idurlAll;
