@@ -33,12 +33,12 @@ public class Opponent : MonoBehaviour {
         if (server.boots != 0)
         {
             imgBoots.color = Skins.clBootsStatic[server.boots];
-            imgBoots1.color =Skins. clBootsStatic[server.boots];
+            imgBoots1.color = Skins.clBootsStatic[server.boots];
         }
         else
         {
             imgBoots.color = Skins.clBootsStatic[0];
-            imgBoots1.color =Skins. clBootsStatic[0];
+            imgBoots1.color = Skins.clBootsStatic[0];
         }
 
         if (server.hair != 0)
@@ -52,10 +52,10 @@ public class Opponent : MonoBehaviour {
 
         if (server.skin != 0)
         {
-            imgFoot.color =Skins. clSkinsStatic[server.skin];
-            imgFoot1.color =Skins. clSkinsStatic[server.skin];
+            imgFoot.color = Skins.clSkinsStatic[server.skin];
+            imgFoot1.color = Skins.clSkinsStatic[server.skin];
             imgHead.color = Skins.clSkinsStatic[server.skin];
-            imgHand.color =Skins. clSkinsStatic[server.skin];
+            imgHand.color = Skins.clSkinsStatic[server.skin];
             imgHand1.color = Skins.clSkinsStatic[server.skin];
         }
         else
@@ -64,7 +64,7 @@ public class Opponent : MonoBehaviour {
             imgFoot1.color = Skins.clSkinsStatic[0];
             imgHead.color = Skins.clSkinsStatic[0];
             imgHand.color = Skins.clSkinsStatic[0];
-            imgHand1.color =Skins. clSkinsStatic[0];
+            imgHand1.color = Skins.clSkinsStatic[0];
         }
 
         // Forms 3 and 4 swap in dedicated body sprites with a white tint. All other forms only

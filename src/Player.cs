@@ -47,7 +47,7 @@ public class Player : MonoBehaviour {
             // The decrypted value is used directly as an index into Skins arrays, so it must be in
             // range.
             int boots1 = System.Convert.ToInt32(Shifr.Decrypt(PlayerPrefs.GetString(boot), "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256));
-            imgBoots.color =Skins. clBootsStatic[boots1];
+            imgBoots.color = Skins.clBootsStatic[boots1];
             imgBoots1.color = Skins.clBootsStatic[boots1];
         }
         else {
@@ -91,12 +91,12 @@ public class Player : MonoBehaviour {
             int forma = System.Convert.ToInt32(Shifr.Decrypt(PlayerPrefs.GetString(f), "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256));
             if (forma == 3)
             {
-                imgPants.color =Skins. clPantsStatic[forma];
+                imgPants.color = Skins.clPantsStatic[forma];
                 imgBody.color = new Color(255f, 255f, 255f, 1f);
                 imgBody.sprite = belg;
                 imgBody1.color = new Color(255f, 255f, 255f, 1f);
                 imgBody1.sprite = belg1;
-                imgNumber.color =Skins. clNumberStatic[forma];
+                imgNumber.color = Skins.clNumberStatic[forma];
             }
             else if (forma == 4)
             {
@@ -112,7 +112,7 @@ public class Player : MonoBehaviour {
                 imgBody.color = Skins.clBodyStatic[forma];
                 imgBody1.color = Skins.clBodyStatic[forma];
                 imgPants.color = Skins.clPantsStatic[forma];
-                imgNumber.color =Skins. clNumberStatic[forma];
+                imgNumber.color = Skins.clNumberStatic[forma];
             }
         }
 	}

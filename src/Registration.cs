@@ -9,7 +9,7 @@ public class Registration : MonoBehaviour
     public Text txtname;
     public InputField ip;
     bool isenterfb = false;
-    int count = 24;
+    int count = CountryController.countryArraystatic.Length;
     public static int poscount = -1;
     string Name = string.Empty;
     CountryController countryobj = new CountryController();
@@ -19,7 +19,7 @@ public class Registration : MonoBehaviour
     }
     void Update()
     {
-        panel.GetComponent<RectTransform>().anchoredPosition = Vector3.Lerp(panel.GetComponent<RectTransform>().anchoredPosition, finishpos, Time.deltaTime * 15);
+        panel.anchoredPosition = Vector3.Lerp(panel.anchoredPosition, finishpos, Time.deltaTime * 15);
         if (scriptFB.fbname != string.Empty || scriptFB.fbfirstname != string.Empty)
         {
             if (!isenterfb)
@@ -36,7 +36,7 @@ public class Registration : MonoBehaviour
     {
         if (poscount != (count - 1))
         {
-            finishpos = new Vector3(finishpos.x - 90, panel.GetComponent<RectTransform>().anchoredPosition.y, 2);
+            finishpos = new Vector3(finishpos.x - 90, panel.anchoredPosition.y, 2);
             poscount++;
         }
     }
@@ -44,7 +44,7 @@ public class Registration : MonoBehaviour
     {
         if (poscount > 0)
         {
-            finishpos = new Vector3(finishpos.x + 90, panel.GetComponent<RectTransform>().anchoredPosition.y, 2);
+            finishpos = new Vector3(finishpos.x + 90, panel.anchoredPosition.y, 2);
             poscount--;
         }
     }

@@ -35,7 +35,7 @@ public class addcoins : MonoBehaviour {
 		coins += coin;
 	
 		string name = Shifr.Encrypt("coins", "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
-		string nameval = Shifr.Encrypt((coins).ToString(), "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
+		string nameval = Shifr.Encrypt(coins.ToString(), "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
 		PlayerPrefs.SetString(name,nameval);
 		PlayerPrefs.Save ();
 		coin=0;
@@ -52,7 +52,7 @@ public class addcoins : MonoBehaviour {
 	public static void SetBalance()
 	{
 		string name = Shifr.Encrypt("coins", "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
-		string nameval = Shifr.Encrypt((coins).ToString(), "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
+		string nameval = Shifr.Encrypt(coins.ToString(), "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
 		PlayerPrefs.SetString(name,nameval);
 		PlayerPrefs.Save ();
 	}

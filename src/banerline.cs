@@ -12,8 +12,8 @@ public class banerline : MonoBehaviour {
 	public static bool remove=false;
 
 	void Start () {
-		string remove = Shifr.Encrypt("ads", "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
-		if (PlayerPrefs.HasKey (remove)) {
+		string shifrtextads = Shifr.Encrypt("ads", "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
+		if (PlayerPrefs.HasKey (shifrtextads)) {
 			// Any stored ads key hides the strip; its value is not checked.
 			gameObject.SetActive (false);
 		}
@@ -24,9 +24,9 @@ public class banerline : MonoBehaviour {
 		// texture pauses it until one arrives.
 		if (count != forAbout.countbanerline) {
 			if (forAbout.baner_texline [number]!=null) {
-			var 	Instance = (RectTransform)Instantiate (element);
+			var 	Instance = Instantiate (element);
 				Instance.SetParent (Panelbaner);
-				Instance.GetComponent<RectTransform> ().position = new Vector3 (Instance.GetComponent<RectTransform> ().position.x, Instance.GetComponent<RectTransform> ().position.y, element.GetComponent<RectTransform> ().position.z);
+				Instance.position = new Vector3 (Instance.position.x, Instance.position.y, element.position.z);
 				Instance.localScale = new Vector3 (1,1, 1);
 				Instance.gameObject.SetActive (true);
 				Instance.GetComponent<UnityEngine.UI.RawImage> ().texture = forAbout.baner_texline [number];
@@ -37,7 +37,7 @@ public class banerline : MonoBehaviour {
 		if (remove) {
 			gameObject.SetActive (false);
 		}
-		Panelbaner.GetComponent<RectTransform> ().anchoredPosition = Vector3.Lerp(Panelbaner.GetComponent<RectTransform> ().anchoredPosition,finishpos,Time.deltaTime*5);
+		Panelbaner.anchoredPosition = Vector3.Lerp(Panelbaner.anchoredPosition,finishpos,Time.deltaTime*5);
 
 	}
 	Vector3 finishpos=new Vector3(0,16,2);
@@ -49,13 +49,13 @@ public class banerline : MonoBehaviour {
 		// index.
 		if (poscount < count - 1) {
 			poscount++;
-			finishpos = new Vector3 (Panelbaner.GetComponent<RectTransform> ().anchoredPosition.x, finishpos.y + 32, 2);
+			finishpos = new Vector3 (Panelbaner.anchoredPosition.x, finishpos.y + 32, 2);
 		} else {
 			poscount = 0;
 			// On wrap the panel jumps to y 16 and eases toward 15.5, so it starts at the first
 			// banner without scrolling back.
 			finishpos = new Vector3 (0, 15.5f, 2);
-			Panelbaner.GetComponent<RectTransform> ().anchoredPosition = new Vector3 (0, 16, 2);
+			Panelbaner.anchoredPosition = new Vector3 (0, 16, 2);
 		}
 		StartCoroutine (Timer1());
 	}
