@@ -122,14 +122,14 @@ public class Main : MonoBehaviour
 	{
 		// The string length decides how many opponents come from data. More than five characters
 		// would index past the opponents array.
-		int a=server.positionooponent [matchnum - 1].Length;
-		for (int i = 0; i< a; i++) {
+		int digits=server.positionooponent [matchnum - 1].Length;
+		for (int i = 0; i< digits; i++) {
 			int j = System.Convert.ToInt32 (server.positionooponent [matchnum - 1].Substring (i, 1));
 			opponents [i].GetComponent<RectTransform> ().anchoredPosition = new Vector2 (-60 + j * 20, opponents [i].GetComponent<RectTransform> ().anchoredPosition.y);
 		}
 		// Opponents with no digit fall back to lane 2, x = -20. An empty string puts all five
 		// there.
-		for (int i = a; i < 5; i++) {
+		for (int i = digits; i < 5; i++) {
 			int j=2;
 			opponents [i].GetComponent<RectTransform> ().anchoredPosition = new Vector2 (-60 + j * 20, opponents [i].GetComponent<RectTransform> ().anchoredPosition.y);
 		}
@@ -300,7 +300,7 @@ public class Main : MonoBehaviour
 	{
 		yield return new WaitForSeconds (1);
 		timer -= 1;
-		txtClock.text = (timer).ToString ("0:00");
+		txtClock.text = timer.ToString ("0:00");
 		if (timer == 0 && !dontmove) {
 				clock.SetActive (false);
 				panelTimeout.SetActive (true);
@@ -457,11 +457,9 @@ public class Main : MonoBehaviour
 
 
 
-				string shifrtextscore1=Shifr.Encrypt("score","sab","lab", "SHA1", 2,"16CHARSLONG12345", 256);
-
 				string shifrtextscoreval=Shifr.Encrypt(scoreScore.ToString(),"sab","lab", "SHA1", 2,"16CHARSLONG12345", 256);
 
-				PlayerPrefs.SetString (shifrtextscore1, shifrtextscoreval);
+				PlayerPrefs.SetString (shifrtextscore, shifrtextscoreval);
 				//end
 			server.score=coinsadd;
 			server.addpos=true;
@@ -792,8 +790,8 @@ public class Main : MonoBehaviour
 				thisopponent=posnumber-1;
 
 				// Interceptions during the opponent's passes use the ±2 tolerance. The shot checks
-				// at 747 and 763 need exact float equality with the defender's x, which only holds
-				// because SetPosition snaps everyone to the grid first.
+				// below need exact float equality with the defender's x, which only holds because
+				// SetPosition snaps everyone to the grid first.
 				if (opponents [posnumber].GetComponent<RectTransform> ().anchoredPosition.x >= players [6 - posnumber].GetComponent<RectTransform> ().anchoredPosition.x - 2) {
 					if (opponents [posnumber].GetComponent<RectTransform> ().anchoredPosition.x <= players [6 - posnumber].GetComponent<RectTransform> ().anchoredPosition.x + 2) {
 						finishpos = new Vector2 (players [6 - posnumber].GetComponent<RectTransform> ().anchoredPosition.x, players [6 - posnumber].GetComponent<RectTransform> ().anchoredPosition.y - 10);
@@ -936,7 +934,7 @@ public class Main : MonoBehaviour
 			timer = 20;
 			StartCoroutine (Clock ());
 
-	        txtClock.text = (timer).ToString ("0:00");
+	        txtClock.text = timer.ToString ("0:00");
 			StartCoroutine (StartMatch ());
         } else {
 
@@ -992,7 +990,7 @@ public class Main : MonoBehaviour
 			clock.SetActive (true);
 			panelTablo.SetActive (false);
 			timer = 20;
-			txtClock.text = (timer).ToString ("0:00");
+			txtClock.text = timer.ToString ("0:00");
 			StartCoroutine (Clock ());
 			StartCoroutine (StartMatch ());			
         }

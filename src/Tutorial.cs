@@ -114,8 +114,8 @@ public class Tutorial : MonoBehaviour {
 	int thisplayer, thisopponent;
 	Vector3 startposplayer, startposopponent;
 	void Update () {
-		if (Tutorial.ishandoff) {
-			Tutorial.ishandoff = false;
+		if (ishandoff) {
+			ishandoff = false;
 			hand1.SetActive (false);
 			hand2.SetActive (false);
 			square1.SetActive (false);
@@ -136,7 +136,7 @@ public class Tutorial : MonoBehaviour {
 				if(Math.Abs(players [thisplayer].GetComponent<RectTransform> ().anchoredPosition.x-startposplayer.x)<2)
 
 				{
-				players [thisplayer].GetComponent<RectTransform> ().anchoredPosition = (Vector2)startposplayer;
+				players [thisplayer].GetComponent<RectTransform> ().anchoredPosition = startposplayer;
 				}
 				}
 				
@@ -146,7 +146,7 @@ public class Tutorial : MonoBehaviour {
 
 				{
 				
-				opponents [thisopponent].GetComponent<RectTransform> ().anchoredPosition = (Vector2)startposopponent;
+				opponents [thisopponent].GetComponent<RectTransform> ().anchoredPosition = startposopponent;
 				}
 				}
 				
@@ -159,7 +159,7 @@ public class Tutorial : MonoBehaviour {
 					// Within 2 units the figure snaps exactly to the target. This ends the slide,
 					// because a lerp never quite reaches it.
 					if (Math.Abs (players [thisplayer].GetComponent<RectTransform> ().anchoredPosition.x - finishposplayer.x) < 2) {
-						players [thisplayer].GetComponent<RectTransform> ().anchoredPosition = (Vector2)finishposplayer;
+						players [thisplayer].GetComponent<RectTransform> ().anchoredPosition = finishposplayer;
 						isplayeronplace = false;
 					}
 				}
@@ -167,7 +167,7 @@ public class Tutorial : MonoBehaviour {
 					opponents [thisopponent].GetComponent<RectTransform> ().anchoredPosition = Vector2.Lerp (opponents [thisopponent].GetComponent<RectTransform> ().anchoredPosition, finishposopponent, Time.deltaTime * 5);
 					ball.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (opponents [thisopponent].GetComponent<RectTransform> ().anchoredPosition.x, ball.GetComponent<RectTransform> ().anchoredPosition.y);
 					if (Math.Abs (opponents [thisopponent].GetComponent<RectTransform> ().anchoredPosition.x - finishposopponent.x) < 2) {
-						opponents [thisopponent].GetComponent<RectTransform> ().anchoredPosition = (Vector2)finishposopponent;
+						opponents [thisopponent].GetComponent<RectTransform> ().anchoredPosition = finishposopponent;
 						isopponentplace = false;
 					}
 				}
@@ -197,7 +197,7 @@ public class Tutorial : MonoBehaviour {
 				}
 				players [posnumber].GetComponent<Animator> ().SetBool("iskick",true);
 				StartCoroutine (OffKick (posnumber));
-				finishpos = (Vector3)players [posnumber].GetComponent<RectTransform> ().anchoredPosition;
+				finishpos = players [posnumber].GetComponent<RectTransform> ().anchoredPosition;
 				posnumber += 1;
 
 				if (Music.isvoice) {
@@ -228,7 +228,7 @@ public class Tutorial : MonoBehaviour {
 				}
 				players [posnumber].GetComponent<Animator> ().SetBool("iskick",true);
 				StartCoroutine (OffKick (posnumber));
-				finishpos = (Vector3)players [posnumber].GetComponent<RectTransform> ().anchoredPosition;
+				finishpos = players [posnumber].GetComponent<RectTransform> ().anchoredPosition;
 				posnumber += 1;
 
 				if (Music.isvoice) {
@@ -454,7 +454,7 @@ public class Tutorial : MonoBehaviour {
 		}
 		// The ball has to start on opponent 0, both as Update's target and as its actual position,
 		// or it would glide over from the last shot.
-		finishpos = (Vector3)opponents [0].GetComponent<RectTransform> ().anchoredPosition;
+		finishpos = opponents [0].GetComponent<RectTransform> ().anchoredPosition;
 		ball.GetComponent<RectTransform> ().anchoredPosition = opponents [0].GetComponent<RectTransform> ().anchoredPosition;
 		if (Music.isvoice) {
 			au.Play ();
@@ -503,20 +503,20 @@ public class Tutorial : MonoBehaviour {
 	{
 		// The match starts only when no player is still at the unplaced x of -70.5; otherwise the
 		// press does nothing.
-		bool isreadyPlayers = false;
+		bool found = false;
 		for(int i=0;i<5;i++)
 		{
 			if(players[i].GetComponent<RectTransform>().anchoredPosition.x==-70.5f)
 			{
-				isreadyPlayers = true;
+				found = true;
 				break;
 			}
 		}
-		if (!isreadyPlayers) {
+		if (!found) {
 			for (int i = 0; i < 5; i++) {
 				opponents [i].SetActive (true);
 			}
-			finishpos = (Vector3)players [0].GetComponent<RectTransform> ().anchoredPosition;
+			finishpos = players [0].GetComponent<RectTransform> ().anchoredPosition;
 			ball.GetComponent<RectTransform> ().anchoredPosition = players [0].GetComponent<RectTransform> ().anchoredPosition;
 			hand3.SetActive (false);
 			hand1.SetActive (false);

@@ -255,15 +255,15 @@ public class scriptFB : MonoBehaviour {
 	/// </summary>
 	void AuthCallback(bool success)
 	{
-		string fff = Shifr.Encrypt("score", "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
+		string shifrtextscore = Shifr.Encrypt("score", "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
 		
-		if (PlayerPrefs.HasKey(fff)) 
+		if (PlayerPrefs.HasKey(shifrtextscore)) 
 		{ 
-		string proveerka = PlayerPrefs.GetString(fff);
+		string shifrtextscoreval = PlayerPrefs.GetString(shifrtextscore);
 			// The stored value decrypts to decimal text. Convert.ToInt32 throws if that text is
 			// not a number.
-			int number2 = Convert.ToInt32(Shifr.Decrypt(proveerka, "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256));	
-			Social.ReportScore(number2, "LEADERBOARD_ID", ReportScoreCallback);	
+			int score = Convert.ToInt32(Shifr.Decrypt(shifrtextscoreval, "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256));	
+			Social.ReportScore(score, "LEADERBOARD_ID", ReportScoreCallback);	
 		}
 		
 	}
@@ -276,12 +276,12 @@ public class scriptFB : MonoBehaviour {
 	
 	public void ShowLeaderboard()
 	{
-		string fff = Shifr.Encrypt("score", "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
-		if (PlayerPrefs.HasKey(fff)) {
-			string proveerka = PlayerPrefs.GetString (fff);
-			int number2 = Convert.ToInt32 (Shifr.Decrypt (proveerka, "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256)); 
+		string shifrtextscore = Shifr.Encrypt("score", "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256);
+		if (PlayerPrefs.HasKey(shifrtextscore)) {
+			string shifrtextscoreval = PlayerPrefs.GetString (shifrtextscore);
+			int score = Convert.ToInt32 (Shifr.Decrypt (shifrtextscoreval, "sab", "lab", "SHA1", 2, "16CHARSLONG12345", 256)); 
 			
-			Social.ReportScore(number2, "LEADERBOARD_ID", ReportScoreCallback);
+			Social.ReportScore(score, "LEADERBOARD_ID", ReportScoreCallback);
 		}
 		// The leaderboard UI opens even when there is no stored score to report.
 		GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI("LEADERBOARD_ID");	
