@@ -97,26 +97,26 @@ public class Shop : MonoBehaviour {
 		// Shifr.Encrypt returning the same output for the same input and parameters every time.
 		// The earnelement index hidden here for each key must match the one hidden by the matching
 		// Press method.
-		string str = Shifr.Encrypt ("onefb", "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
-		if(PlayerPrefs.HasKey(str))
+		string onefb = Shifr.Encrypt ("onefb", "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
+		if(PlayerPrefs.HasKey(onefb))
 		{
 			earnelement[1].SetActive(false);
 		}
 
-		string str1 = Shifr.Encrypt ("oneshare", "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
-		if(PlayerPrefs.HasKey(str1))
+		string oneshare = Shifr.Encrypt ("oneshare", "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
+		if(PlayerPrefs.HasKey(oneshare))
 		{
 			earnelement[3].SetActive(false);
 		}
 
-		string str2 = Shifr.Encrypt ("oneyoutube", "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
-		if(PlayerPrefs.HasKey(str2))
+		string oneyoutube = Shifr.Encrypt ("oneyoutube", "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
+		if(PlayerPrefs.HasKey(oneyoutube))
 		{
 			earnelement[4].SetActive(false);
 		}
 
-		string str3 = Shifr.Encrypt ("oneTwitter", "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
-		if(PlayerPrefs.HasKey(str3))
+		string oneTwitter = Shifr.Encrypt ("oneTwitter", "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
+		if(PlayerPrefs.HasKey(oneTwitter))
 		{
 			earnelement[6].SetActive(false);
 		}
@@ -150,13 +150,13 @@ public class Shop : MonoBehaviour {
 		coinshair [0].SetActive (false);
 		boxhair [0].GetComponent<Image> ().color =active;
 
-		string b = Shifr.Encrypt ("boots", "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
-		if(PlayerPrefs.HasKey(b))
+		string boots = Shifr.Encrypt ("boots", "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
+		if(PlayerPrefs.HasKey(boots))
 		{
 			// The selection key holds the chosen index, itself encrypted. Convert.ToInt32 throws a
 			// FormatException if the decrypted text is not a number, and the result indexes
 			// Skins.clBootsStatic directly, so it must lie within that array.
-			int k=Convert.ToInt32(Shifr.Decrypt(PlayerPrefs.GetString(b), "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256));
+			int k=Convert.ToInt32(Shifr.Decrypt(PlayerPrefs.GetString(boots), "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256));
 			imgBoots.color = Skins.clBootsStatic[k];
 			imgBoots1.color = Skins.clBootsStatic[k];
 		}
@@ -164,8 +164,8 @@ public class Shop : MonoBehaviour {
 		// Inspector arrays need at least that many entries or these loops throw.
 		for(int i=0;i<11;i++)
 		{
-			string str4 = Shifr.Encrypt ("boots"+i.ToString(), "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
-			if(PlayerPrefs.HasKey(str4))
+			string owned = Shifr.Encrypt ("boots"+i.ToString(), "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
+			if(PlayerPrefs.HasKey(owned))
 			{
 				isboots[i]=true;
 				coinsboots[i].SetActive(false);
@@ -173,16 +173,16 @@ public class Shop : MonoBehaviour {
 			}
 		}
 
-		string a = Shifr.Encrypt ("hair", "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
-		if(PlayerPrefs.HasKey(a))
+		string hair = Shifr.Encrypt ("hair", "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
+		if(PlayerPrefs.HasKey(hair))
 		{
-			int k=Convert.ToInt32(Shifr.Decrypt(PlayerPrefs.GetString(a), "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256));
+			int k=Convert.ToInt32(Shifr.Decrypt(PlayerPrefs.GetString(hair), "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256));
 			imgHair.color = Skins.clHairStatic [k];
 		}
 		for(int i=0;i<11;i++)
 		{
-			string str4 = Shifr.Encrypt ("hair"+i.ToString(), "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
-			if(PlayerPrefs.HasKey(str4))
+			string owned = Shifr.Encrypt ("hair"+i.ToString(), "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
+			if(PlayerPrefs.HasKey(owned))
 			{
 				ishair[i]=true;
 				coinshair[i].SetActive(false);
@@ -190,10 +190,10 @@ public class Shop : MonoBehaviour {
 			}
 		}
 
-		string str5 = Shifr.Encrypt ("form", "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
-		if(PlayerPrefs.HasKey(str5))
+		string form = Shifr.Encrypt ("form", "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
+		if(PlayerPrefs.HasKey(form))
 		{
-			int k=Convert.ToInt32(Shifr.Decrypt(PlayerPrefs.GetString(str5), "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256));
+			int k=Convert.ToInt32(Shifr.Decrypt(PlayerPrefs.GetString(form), "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256));
 			// Forms 3 and 4 use their own body sprites (belg, horvat) with a white tint instead of
 			// a clBodyStatic colour. Every other index uses defaultform tinted from clBodyStatic.
 			// PressForm repeats this three-way split, so both places must change together.
@@ -223,8 +223,8 @@ public class Shop : MonoBehaviour {
 		}
 		for(int i=0;i<27;i++)
 		{
-			string str6 = Shifr.Encrypt ("form"+i.ToString(), "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
-			if(PlayerPrefs.HasKey(str6))
+			string owned = Shifr.Encrypt ("form"+i.ToString(), "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
+			if(PlayerPrefs.HasKey(owned))
 			{
 				isform[i]=true;
 				coinsform[i].SetActive(false);
@@ -232,10 +232,10 @@ public class Shop : MonoBehaviour {
 			}
 		}
 
-		string str7 = Shifr.Encrypt ("skin", "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
-		if(PlayerPrefs.HasKey(str7))
+		string skin = Shifr.Encrypt ("skin", "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
+		if(PlayerPrefs.HasKey(skin))
 		{
-			int k=Convert.ToInt32(Shifr.Decrypt(PlayerPrefs.GetString(str7), "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256));
+			int k=Convert.ToInt32(Shifr.Decrypt(PlayerPrefs.GetString(skin), "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256));
 			imgFoot.color = Skins.clSkinsStatic [k];
 			imgFoot1.color = Skins.clSkinsStatic [k];
 			imgHead.color = Skins.clSkinsStatic [k];
@@ -244,8 +244,8 @@ public class Shop : MonoBehaviour {
 		}
 		for(int i=0;i<20;i++)
 		{
-			string str8 = Shifr.Encrypt ("skin"+i.ToString(), "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
-			if(PlayerPrefs.HasKey(str8))
+			string owned = Shifr.Encrypt ("skin"+i.ToString(), "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
+			if(PlayerPrefs.HasKey(owned))
 			{
 				isskin[i]=true;
 				coinsskin[i].SetActive(false);
@@ -255,8 +255,8 @@ public class Shop : MonoBehaviour {
 
 		for(int i=0;i<12;i++)
 		{
-			string str9 = Shifr.Encrypt ("fan"+i.ToString(), "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
-			if(PlayerPrefs.HasKey(str9))
+			string owned = Shifr.Encrypt ("fan"+i.ToString(), "sab", "lab",  "SHA1", 2, "16CHARSLONG12345" , 256);
+			if(PlayerPrefs.HasKey(owned))
 			{
 				isfan[i]=true;
 				coinsfan[i].SetActive(false);
