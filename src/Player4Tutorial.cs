@@ -31,13 +31,13 @@ public class Player4Tutorial : MonoBehaviour
 			if (Tutorial.lessonnum == 3) {
 				if (Input.GetMouseButtonDown (0)) {
 				
-					RaycastHit2D _ray = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
-					if (_ray.transform != null)
-						Debug.Log (_ray.transform.name);
+					RaycastHit2D downHit = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
+					if (downHit.transform != null)
+						Debug.Log (downHit.transform.name);
 				
 					// The hit is matched by name, not by reference, so any object with the same
 					// name also starts the drag.
-					if (_ray.transform != null && _ray.transform.name == this.transform.name) {
+					if (downHit.transform != null && downHit.transform.name == this.transform.name) {
 						if(!isplayerup)
 						{
 							if (Music.isvoice == true) {
@@ -53,10 +53,10 @@ public class Player4Tutorial : MonoBehaviour
 					}
 				}
 			
-				RaycastHit2D _ray1 = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
+				RaycastHit2D rayHit = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
 				// Only x follows the cursor. y and z are kept, so the drag stays on one row.
-				if (ismove && _ray1.transform != null)
-					this.transform.position = new Vector3 (_ray1.point.x, this.transform.position.y, this.transform.position.z);
+				if (ismove && rayHit.transform != null)
+					this.transform.position = new Vector3 (rayHit.point.x, this.transform.position.y, this.transform.position.z);
 				
 				
 				
@@ -117,11 +117,11 @@ public class Player4Tutorial : MonoBehaviour
 				// start slot at -70.5.
 				if (Input.GetMouseButtonDown (0)) {
 				
-					RaycastHit2D _ray = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
-					if (_ray.transform != null)
-						Debug.Log (_ray.transform.name);
+					RaycastHit2D downHit = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
+					if (downHit.transform != null)
+						Debug.Log (downHit.transform.name);
 				
-					if (_ray.transform != null && _ray.transform.name == this.transform.name) {
+					if (downHit.transform != null && downHit.transform.name == this.transform.name) {
 					
 					
 						anim.SetBool ("ishold", true);
@@ -130,9 +130,9 @@ public class Player4Tutorial : MonoBehaviour
 					}
 				}
 			
-				RaycastHit2D _ray1 = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
-				if (ismove && _ray1.transform != null)
-					this.transform.position = new Vector2 (_ray1.point.x, this.transform.position.y);
+				RaycastHit2D rayHit = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
+				if (ismove && rayHit.transform != null)
+					this.transform.position = new Vector2 (rayHit.point.x, this.transform.position.y);
 				
 				
 				
@@ -168,11 +168,11 @@ public class Player4Tutorial : MonoBehaviour
 				// Lesson 1 works like lesson 2, but the accepted slot is 0 ([-10, 10)).
 				if (Input.GetMouseButtonDown (0)) {
 				
-					RaycastHit2D _ray = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
-					if (_ray.transform != null)
-						Debug.Log (_ray.transform.name);
+					RaycastHit2D downHit = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
+					if (downHit.transform != null)
+						Debug.Log (downHit.transform.name);
 				
-					if (_ray.transform != null && _ray.transform.name == this.transform.name) {
+					if (downHit.transform != null && downHit.transform.name == this.transform.name) {
 					
 					
 						anim.SetBool ("ishold", true);
@@ -181,9 +181,9 @@ public class Player4Tutorial : MonoBehaviour
 					}
 				}
 			
-				RaycastHit2D _ray1 = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
-				if (ismove && _ray1.transform != null)
-					this.transform.position = new Vector2 (_ray1.point.x, this.transform.position.y);
+				RaycastHit2D rayHit = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
+				if (ismove && rayHit.transform != null)
+					this.transform.position = new Vector2 (rayHit.point.x, this.transform.position.y);
 				
 				
 				

@@ -27,11 +27,11 @@ public class PlayerTutorial : MonoBehaviour {
 			if (Tutorial.lessonnum > 2) {
 				if (Input.GetMouseButtonDown (0)) {
 				
-					RaycastHit2D _ray = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
-					if (_ray.transform != null)
-						Debug.Log (_ray.transform.name);
+					RaycastHit2D downHit = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
+					if (downHit.transform != null)
+						Debug.Log (downHit.transform.name);
 				
-					if (_ray.transform != null && _ray.transform.name == this.transform.name) {
+					if (downHit.transform != null && downHit.transform.name == this.transform.name) {
 					
 						if(!isplayerup)
 						{
@@ -47,11 +47,11 @@ public class PlayerTutorial : MonoBehaviour {
 					}
 				}
 			
-				RaycastHit2D _ray1 = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
+				RaycastHit2D rayHit = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (Input.mousePosition), Vector2.zero);
 				// Assigning a Vector2 sets world z to 0. Unlike Player4Tutorial, local z is not
 				// reset afterwards.
-				if (ismove && _ray1.transform != null)
-					this.transform.position = new Vector2 (_ray1.point.x, this.transform.position.y);
+				if (ismove && rayHit.transform != null)
+					this.transform.position = new Vector2 (rayHit.point.x, this.transform.position.y);
 				
 				
 				
